@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class FPSDisplayScript : MonoBehaviour
+{
+    private float timeA;
+    public int fps;
+    public int lastFPS;
+	public GUIStyle textStyle;
+
+    void Start()
+    {
+        timeA = Time.timeSinceLevelLoad;
+		// Keeps the counter alive across scene loads. timeSinceLevelLoad restarts with each level,
+		// so the first window after a load can end early or run long.
+		DontDestroyOnLoad(this); 
+    }
+
+    void Update()
+    {
+        // Counts frames in windows of just over a second. The +1 counts the frame that closes the
+        // window; fps is reset after lastFPS is copied.
+        if (Time.timeSinceLevelLoad - timeA <= 1)
+        {
+            fps++;
+        }
+        else
+        {
+            lastFPS = fps + 1;
+            timeA = Time.timeSinceLevelLoad;
+            fps = 0;
+        }
+    }
+
+    void OnGUI()
+    {
+        GUI.Label(new Rect(450, 5, 30, 30), "" + lastFPS, textStyle);
+    }
+}
