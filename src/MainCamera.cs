@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MainCamera : MonoBehaviour
+{
+	public static void ShakeCamera() { }
+}

@@ -1,0 +1,4 @@
+public static class Market
+{
+	public static void DownloadLevelFromURL() { }
+}

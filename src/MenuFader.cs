@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MenuFader : MonoBehaviour
+{
+	public bool fade;
+}
