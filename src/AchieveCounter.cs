@@ -69,14 +69,13 @@ public class AchieveCounter : Enemy
 	public static void ClearAchivements() { 
 		System.Array values = Enum.GetValues(typeof(Achieves_E01L00));
 		for(int i = 0; i < TotalAchievesE01L00(); i++) {
-			// Deletes the bare enum name, which matches the stored key only for E01L00 whose
-			// suffix is empty.
+			// E01L00's keys are the bare enum names: its suffix is empty.
 			PlayerPrefs.DeleteKey(values.GetValue(i).ToString());
 		}
 		
 		values = Enum.GetValues(typeof(Achieves_E02L00));
 		for(int i = 0; i < TotalAchievesE02L00(); i++) {
-			PlayerPrefs.DeleteKey(values.GetValue(i).ToString());
+			PlayerPrefs.DeleteKey(values.GetValue(i).ToString() + levelE02L00AddString);
 		}
 	}
 

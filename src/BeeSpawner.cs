@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 
 
 
@@ -36,7 +37,7 @@ public class BeeSpawner : Spawner {
 		}
 		
 		// Removes one null left by a destroyed bee so its slot can be refilled.
-		bees.Remove(null);
+		bees.Remove(bees.Cast<UnityEngine.Object>().FirstOrDefault(o => !o));
 		for(int i = bees.Count; i < this.maxNumberInTime; i++) {
 			bool isRightFly = UnityEngine.Random.Range(0f,1f) > 0.5f ? true : false;			
 			GameObject bee = Instantiate(isRightFly?this.beeRight:this.beeLeft) as GameObject;

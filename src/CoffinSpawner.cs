@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 
 /// <summary>
 /// Opens the coffin lid at random intervals; the lid animation calls CoffinCoverOpened, which picks
@@ -38,9 +39,9 @@ public class CoffinSpawner : Spawner
 
         // Destroyed instances read as null in Unity; removing them keeps the live count right.
         // Remove takes out one null per frame.
-        eyes.Remove(null);
-        jaws.Remove(null);
-		hunnys.Remove(null);
+        eyes.Remove(eyes.Cast<UnityEngine.Object>().FirstOrDefault(o => !o));
+        jaws.Remove(jaws.Cast<UnityEngine.Object>().FirstOrDefault(o => !o));
+		hunnys.Remove(hunnys.Cast<UnityEngine.Object>().FirstOrDefault(o => !o));
 
         // The cap counts eyes, jaws and hunnys together, e.g. 4 + 5 + 1 = 10 stops spawning at
         // maxNumber 10.

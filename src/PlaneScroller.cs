@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// The scene's parallax layers in depth order, nearest first (SnowBall pins a ball between
+/// layer i and i+1); the indexer's setter grows the list, and an entry may be null.
+/// </summary>
 public class PlaneScroller : MonoBehaviour
 {
 	public List<Parallax> planes = new List<Parallax>();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 
 /// <summary>
 /// Keeps up to max skiing snowmen alive, replacing each one after a random delay.
@@ -27,7 +28,7 @@ public class SnawManSkiingSpawner : Spawner{
 	}
 	
 	void FixedUpdate () {
-		aSnowManSkiing.Remove(null);
+		aSnowManSkiing.Remove(aSnowManSkiing.Cast<UnityEngine.Object>().FirstOrDefault(o => !o));
 		
 		// bSpawner marks a refill that is already scheduled, so the delay is not rerolled every
 		// step.

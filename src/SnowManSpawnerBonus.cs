@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 
 /// <summary>
 /// Spawns snowmen at random depth between the z limits, always entering from the left or right x
@@ -38,7 +39,7 @@ public class SnowManSpawnerBonus : MonoBehaviour
 	{
 		// Destroyed snowmen leave null entries behind; removing one null per frame frees their
 		// slots in the count.
-		snowMans.Remove(null);
+		snowMans.Remove(snowMans.Cast<UnityEngine.Object>().FirstOrDefault(o => !o));
 		if (snowMans.Count < maxSnowmans && this.nextSpawn < Time.time) {				
 			this.lastSpawn = Time.time;
 			this.nextSpawn = Random.Range (this.spawnInterval.x, this.spawnInterval.y) + this.lastSpawn;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 using System.Collections.Generic;
 
 /// <summary>
@@ -48,7 +49,7 @@ public class SnowMansSpawner : Spawner {
 
         // Destroyed snowmen compare equal to null in Unity; this removes only the first such entry
         // per step.
-        snowMans.Remove(null);
+        snowMans.Remove(snowMans.Cast<UnityEngine.Object>().FirstOrDefault(o => !o));
 
         if (snowMans.Count < max && nextSpawn < Time.time) {
             lastSpawn = Time.time;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 
 public class SnowmanParashutSpawner : Spawner {
 	public GameObject snowmanParashut1;
@@ -26,7 +27,7 @@ public class SnowmanParashutSpawner : Spawner {
 			return;
 		// ArrayList.Remove drops just one destroyed entry (one that compares equal to null) per
 		// step.
-		snowMans.Remove(null);
+		snowMans.Remove(snowMans.Cast<UnityEngine.Object>().FirstOrDefault(o => !o));
 		// At most max alive at once; the next spawn comes a random spawnInterval.x to .y seconds
 		// after the last.
 		if (snowMans.Count < max && nextSpawn < Time.time) {

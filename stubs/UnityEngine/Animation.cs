@@ -129,14 +129,14 @@ namespace UnityEngine
 				bool finished = false, wrapped = false;
 				if (mode == WrapMode.Loop && len > 0f) { t = s.time % len; wrapped = s.time >= len && t < s.m_LastEval; s.time = t; }
 				else if (mode == WrapMode.PingPong && len > 0f) t = Mathf.PingPong(s.time, len);
-				else if (t >= len) { t = len; finished = mode == WrapMode.Once; }
+				else if (t >= len - 1e-4f) { t = len; finished = mode == WrapMode.Once; }
 				Sample(s.m_Clip, t);
 				float from = s.m_LastEval;
 				s.m_LastEval = t;
 				if (finished) { s.enabled = false; s.time = 0f; s.m_LastEval = -1f; }
 				foreach (AnimationEvent e in s.m_Clip.m_Events.OrderBy(e => e.time).ToList())
 				{
-					bool hit = wrapped ? e.time > from || e.time <= t : e.time > from && e.time <= t + 1e-5f;
+					bool hit = wrapped ? e.time > from || e.time <= t : e.time > from && e.time <= t;
 					if (hit && !m_Destroyed && gameObject) Fire(e);
 				}
 			}

@@ -17,7 +17,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
 		static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
 		static readonly HashSet<long> s_Contacts = new HashSet<long>();
-		static readonly Dictionary<string, MethodInfo[]> s_Methods = new Dictionary<string, MethodInfo[]>();
+		static readonly Dictionary<(Type, string), MethodInfo[]> s_Methods = new Dictionary<(Type, string), MethodInfo[]>();
 		internal static readonly List<Touch> s_Touches = new List<Touch>();
 		internal static readonly List<string> s_GuiLabels = new List<string>();
 		static int s_Building;
@@ -123,7 +123,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Live<MonoBehaviour>().ToList())
 				foreach (Coroutine co in mb.m_Coroutines.ToList())
 					if (!mb.m_GameObject.m_Active || !mb) { mb.m_Coroutines.Remove(co); co.m_Done = true; }
-					else if (co.Ready()) Guard(co.Step);
+					else if (co.m_Frame != s_FrameCount && co.Ready()) Guard(co.Step);
 			foreach (Animation anim in Live<Animation>().ToList())
 				if (anim.enabled && anim.m_GameObject.m_Active) Guard(() => anim.Tick(s_DeltaTime));
 			Call("LateUpdate");
@@ -262,7 +262,7 @@ namespace UnityEngine
 
 		static MethodInfo Method(Type type, string name, bool withArg)
 		{
-			string key = type.FullName + "." + name;
+			var key = (type, name);
 			MethodInfo[] found;
 			if (!s_Methods.TryGetValue(key, out found))
 			{
@@ -555,6 +555,7 @@ namespace UnityEngine
 		readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		object m_Waiting;
 		internal bool m_Done;
+		internal int m_Frame;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { m_Owner = owner; m_Stack.Push(routine); }
 		internal override bool Ready()
@@ -563,6 +564,7 @@ namespace UnityEngine
 		}
 		internal void Step()
 		{
+			m_Frame = Engine.s_FrameCount;
 			while (!m_Done)
 			{
 				IEnumerator top = m_Stack.Peek();
