@@ -15,7 +15,6 @@ public class EvilTargetsATests
 	{
 		Kit.Reset();
 		BillingStore.SetOwned(IAP.PURCHASE_EXTRA_LEVEL, true);
-		UnityEngine.Random.seed = int.Parse(System.Environment.GetEnvironmentVariable("SEED") ?? "1");
 		game = Kit.Level("E02L00", targets);
 	}
 
