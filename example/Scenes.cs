@@ -109,21 +109,26 @@ public static class Scenes
 		Art.Text("Percent", snowman.transform, 0f, 0.3f, 0f);
 	}
 
+	/// <summary>The walking snowman prefab: a capsule 0.6 high around its pivot (legs below 40%, head above 80%).</summary>
+	public static SnowMan SnowmanPrefab()
+	{
+		GameObject go = Art.Prefab("SnowMan");
+		Art.Animated(go, "walk*", "deathLegs", "deathHead", "death1", "death2", "death3");
+		CapsuleCollider capsule = go.AddComponent<CapsuleCollider>();
+		capsule.height = 0.6f;
+		capsule.radius = 0.15f;
+		go.AddComponent<Animation>();
+		return go.AddComponent<SnowMan>();
+	}
+
 	// A level: Level.Build's base, the pause button, a walking snowman line, the ads and, in E01L00, the fly boxes.
 	static void Game(string levelName)
 	{
 		GameController game = Level.Build(levelName);
 		Button("Pause", game.timer.transform.parent, 1.6f, 0.85f, game.gameObject, "DisplaySettings", "pause*");
 		Transform plan1 = GameObject.Find("Plan1").transform;
-		GameObject snowman = Art.Prefab("SnowMan");
-		Art.Animated(snowman, "walk*", "deathLegs", "deathHead", "death1", "death2", "death3");
-		CapsuleCollider capsule = snowman.AddComponent<CapsuleCollider>();
-		capsule.height = 0.6f;
-		capsule.radius = 0.15f;
-		snowman.AddComponent<Animation>();
-		snowman.AddComponent<SnowMan>();
 		SnowMansSpawner line = Art.Obj("SnowMansSpawner", plan1).AddComponent<SnowMansSpawner>();
-		line.snowman = snowman;
+		line.snowman = SnowmanPrefab().gameObject;
 		line.xMinLimit = -1.5f;
 		line.xMaxLimit = 1.5f;
 		line.max = 4;

@@ -29,18 +29,6 @@ public class KindTargetsATests
 		return go.AddComponent<T>();
 	}
 
-	// The walking snowman prefab: a capsule 0.6 high around its pivot (legs below 40%, head above 80%).
-	static SnowMan SnowmanPrefab()
-	{
-		GameObject go = Art.Prefab("SnowMan");
-		Art.Animated(go, "walk*", "deathLegs", "deathHead", "death1", "death2", "death3");
-		CapsuleCollider capsule = go.AddComponent<CapsuleCollider>();
-		capsule.height = 0.6f;
-		capsule.radius = 0.15f;
-		go.AddComponent<Animation>();
-		return go.AddComponent<SnowMan>();
-	}
-
 	static GameObject Marker(Transform parent, Vector3 world)
 	{
 		GameObject go = Art.Obj("Aim", parent);
@@ -56,7 +44,7 @@ public class KindTargetsATests
 		SnowmanRunFromCastle castle = null;
 		Open(() =>
 		{
-			GameObject prefab = SnowmanPrefab().gameObject;
+			GameObject prefab = Scenes.SnowmanPrefab().gameObject;
 			line = Art.Obj("SnowMansSpawner", Plan1).AddComponent<SnowMansSpawner>();
 			line.snowman = prefab;
 			line.xMinLimit = -1.5f;
@@ -127,7 +115,7 @@ public class KindTargetsATests
 		{
 			for (int i = 0; i < men.Length; i++)
 			{
-				men[i] = (Object.Instantiate(SnowmanPrefab().gameObject) as GameObject).GetComponent<SnowMan>();
+				men[i] = (Object.Instantiate(Scenes.SnowmanPrefab().gameObject) as GameObject).GetComponent<SnowMan>();
 				men[i].transform.parent = Plan1;
 				men[i].transform.localPosition = new Vector3(i - 1.5f, 0f, 0f);
 			}
@@ -482,7 +470,7 @@ public class KindTargetsATests
 					toy.deathScore = 1;
 					return toy;
 				}).ToArray();
-				walker = (Object.Instantiate(SnowmanPrefab().gameObject) as GameObject).GetComponent<SnowMan>();
+				walker = (Object.Instantiate(Scenes.SnowmanPrefab().gameObject) as GameObject).GetComponent<SnowMan>();
 				walker.transform.parent = Plan1;
 				walker.transform.localPosition = new Vector3(1f, -1.3f, 0f);
 				walker.deathScore = 7;
