@@ -135,6 +135,7 @@ public class DogHead : Enemy
             bodyAnim.Play("dog_body_1");
             // Back to counting eaten balls from the next hit.
             state = DogStates.NO_PUT_ON_WEIGHT;
+            numberEated = 0;
             return;
         }
 

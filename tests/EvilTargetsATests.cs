@@ -405,9 +405,10 @@ public class EvilTargetsATests
 		Assert.False(runner);
 		Assert.Equal("10", Score);
 
-		// After the spit each eaten ball scores.
-		Kit.ThrowAt(dog.gameObject);
-		Assert.Equal("15", Score);
+		// After the spit each eaten ball scores, and the fattening starts over.
+		for (int i = 0; i < 3; i++) Kit.ThrowAt(dog.gameObject);
+		Assert.Equal("25", Score);
+		Assert.Equal("dog_body_2", dog.bodyAnim.CurrentClip.name);
 		Assert.Empty(Engine.Errors);
 	}
 
