@@ -43,7 +43,6 @@ namespace UnityEngine
 			if (curve != null) m_Bindings.Add(new Binding { path = relativePath ?? "", type = type, property = propertyName, curve = curve });
 		}
 		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
-		public void ClearCurves() { m_Bindings.Clear(); }
 	}
 
 	[Serializable]
@@ -58,10 +57,8 @@ namespace UnityEngine
 		public int layer;
 		public float speed = 1f;
 		public float time;
-		public float weight = 1f;
 		public WrapMode wrapMode;
 		public float length { get { return m_Clip.length; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
 	}
 
 	public sealed class Animation : Behaviour, IEnumerable
@@ -79,7 +76,6 @@ namespace UnityEngine
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 		public AnimationState this[string name] { get { return m_States.FirstOrDefault(s => s.m_Name == name); } }
 		public IEnumerator GetEnumerator() { return m_States.ToList().GetEnumerator(); }
-		public int GetClipCount() { return m_States.Count; }
 
 		/// <summary>A clip added under a name in use replaces that state's clip.</summary>
 		public void AddClip(AnimationClip clip, string newName)

@@ -500,7 +500,6 @@ namespace UnityEngine
 	{
 		public static int touchCount { get { return Engine.s_Touches.Count; } }
 		public static Touch GetTouch(int index) { return Engine.s_Touches[index]; }
-		public static Touch[] touches { get { return Engine.s_Touches.ToArray(); } }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -517,15 +516,14 @@ namespace UnityEngine
 	{
 		public static int width { get { return Engine.s_ScreenWidth; } }
 		public static int height { get { return Engine.s_ScreenHeight; } }
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 		public static void SetResolution(int width, int height, bool fullscreen) { Engine.SetScreen(width, height); }
 	}
 
 	public static class QualitySettings
 	{
-		static int s_Level;
-		public static void SetQualityLevel(int index) { s_Level = index; }
-		public static int GetQualityLevel() { return s_Level; }
+		/// <summary>Nothing is drawn here, so the quality level changes nothing.</summary>
+		public static void SetQualityLevel(int index) { }
 	}
 
 	public enum RuntimePlatform { WindowsPlayer, LinuxPlayer, Android, IPhonePlayer }
@@ -584,7 +582,6 @@ namespace UnityEngine
 	public sealed class AssetBundle : Object
 	{
 		public static AssetBundle CreateFromFile(string path) { return new AssetBundle { name = path }; }
-		public void Unload(bool unloadAllLoadedObjects) { m_Destroyed = true; }
 	}
 
 	public static class PlayerPrefs

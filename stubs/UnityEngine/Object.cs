@@ -101,10 +101,7 @@ namespace UnityEngine
 		{
 			return m_Components.FirstOrDefault(c => { for (Type t = c.GetType(); t != null; t = t.BaseType) if (t.Name == type) return true; return false; });
 		}
-		public Component[] GetComponents(Type type) { return m_Components.Where(c => type.IsInstanceOfType(c)).ToArray(); }
-		public T[] GetComponents<T>() where T : Component { return m_Components.OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
@@ -126,17 +123,14 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { Engine.Send(this, methodName, null, false, true); }
 		public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true, true); }
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, false); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, true); }
-		void BroadcastMessage(string methodName, object value, bool hasValue)
+		public void BroadcastMessage(string methodName)
 		{
 			bool any = false;
-			foreach (GameObject go in Engine.Subtree(this)) any |= Engine.Send(go, methodName, value, hasValue, false);
+			foreach (GameObject go in Engine.Subtree(this)) any |= Engine.Send(go, methodName, null, false, false);
 			if (!any) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 
 		public static GameObject Find(string name) { return Engine.Objects().FirstOrDefault(g => g.m_Active && g.name == name); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Objects().Where(g => g.m_Active && g.tag == tag).ToArray(); }
 	}
 
@@ -154,8 +148,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-		public T[] GetComponents<T>() where T : Component { return m_GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return m_GameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return m_GameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
@@ -172,7 +164,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
 		public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value) { m_GameObject.BroadcastMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -192,7 +183,6 @@ namespace UnityEngine
 			co.Step();
 			return co;
 		}
-		public void StopAllCoroutines() { foreach (Coroutine co in m_Coroutines) co.m_Done = true; m_Coroutines.Clear(); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -207,8 +197,6 @@ namespace UnityEngine
 		/// <summary>A quaternion built from raw values is normalised when assigned.</summary>
 		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value.Normalized(); } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-		public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
 		public Vector3 position
 		{
@@ -234,7 +222,6 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		/// <summary>Assigning a parent keeps the world position, rotation and scale.</summary>
 		public Transform parent
@@ -273,7 +260,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
 		public IEnumerator GetEnumerator() { return m_Children.ToList().GetEnumerator(); }
 
 		public void Translate(Vector3 translation) { position += rotation * translation; }

@@ -4,10 +4,7 @@ namespace UnityEngine
 	public abstract class Collider : Component
 	{
 		[SerializeField] bool m_Enabled = true;
-		[SerializeField] bool m_IsTrigger;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 		internal abstract Bounds LocalBounds();
 
 		/// <summary>The world-space box around the collider.</summary>
@@ -47,33 +44,27 @@ namespace UnityEngine
 	{
 		[SerializeField] Vector3 m_Center;
 		[SerializeField] float m_Radius = 0.5f, m_Height = 2f;
-		[SerializeField] int m_Direction = 1;
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 		public float radius { get { return m_Radius; } set { m_Radius = value; } }
 		public float height { get { return m_Height; } set { m_Height = value; } }
-		public int direction { get { return m_Direction; } set { m_Direction = value; } }
 		internal override Bounds LocalBounds()
 		{
-			Vector3 size = Vector3.one * (2 * m_Radius);
-			size[m_Direction] = Mathf.Max(m_Height, 2 * m_Radius);
-			return new Bounds(m_Center, size);
+			return new Bounds(m_Center, new Vector3(2 * m_Radius, Mathf.Max(m_Height, 2 * m_Radius), 2 * m_Radius));
 		}
 	}
 
 	public sealed class Rigidbody : Component
 	{
 		[SerializeField] float m_Mass = 1f;
-		[SerializeField] bool m_UseGravity = true, m_IsKinematic;
+		[SerializeField] bool m_UseGravity = true;
 		Vector3 m_Force;
 		public float mass { get { return m_Mass; } set { m_Mass = value; } }
 		public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
-		public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
 		public Vector3 velocity { get; set; }
 		public void AddForce(Vector3 force) { m_Force += force; }
 
 		internal void Integrate(float dt)
 		{
-			if (m_IsKinematic) { m_Force = Vector3.zero; return; }
 			Vector3 v = velocity + m_Force * (dt / Mathf.Max(m_Mass, 1e-6f));
 			if (m_UseGravity) v += new Vector3(0f, -9.81f, 0f) * dt;
 			m_Force = Vector3.zero;

@@ -19,7 +19,6 @@ namespace UnityEngine
 		bool m_Owned;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public bool isVisible { get { return m_Enabled && gameObject.active; } }
-		public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { m_Materials = new[] { value }; } }
 		/// <summary>Each renderer gets its own copies of its materials on first use, as in Unity.</summary>
 		public Material[] materials
 		{
@@ -80,9 +79,7 @@ namespace UnityEngine
 
 	public sealed class Camera : Behaviour
 	{
-		[SerializeField] bool m_Orthographic = true;
 		[SerializeField] float m_OrthographicSize = 5f;
-		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
 		public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
 		public float pixelWidth { get { return Screen.width; } }
 		public float pixelHeight { get { return Screen.height; } }
@@ -98,12 +95,6 @@ namespace UnityEngine
 			Vector3 c = transform.position;
 			return new Vector3(c.x + (position.x / pixelWidth - 0.5f) * 2f * m_OrthographicSize * aspect,
 				c.y + (position.y / pixelHeight - 0.5f) * 2f * m_OrthographicSize, c.z + position.z);
-		}
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 c = transform.position;
-			return new Vector3(((position.x - c.x) / (2f * m_OrthographicSize * aspect) + 0.5f) * pixelWidth,
-				((position.y - c.y) / (2f * m_OrthographicSize) + 0.5f) * pixelHeight, position.z - c.z);
 		}
 	}
 
