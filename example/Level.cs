@@ -50,6 +50,17 @@ public static class Level
 
 		touch.leftJoystick = Stick("LeftJoystick", Joystick.FillType.Left, cam.transform, true);
 		touch.rightJoystick = Stick("RightJoystick", Joystick.FillType.Right, cam.transform, false);
+		touch.snowBall = SnowBallPrefab();
+
+		PlaneScroller scroller = Art.Obj("PlaneScroller").AddComponent<PlaneScroller>();
+		scroller.planes.Add(Layer("Plan1", scroller.transform, 4f, 1f, 0));
+		scroller.planes.Add(Layer("Plan2", scroller.transform, 8f, 0.5f, 1));
+		return game;
+	}
+
+	/// <summary>The thrown snowball: a round trigger, a "fly" sprite clip and the Animation its flight plays on.</summary>
+	public static GameObject SnowBallPrefab()
+	{
 		GameObject ball = Art.Prefab("SnowBall");
 		ball.AddComponent<SnowBall>();
 		Art.Animated(ball, "fly*");
@@ -57,12 +68,7 @@ public static class Level
 		round.radius = 0.1f;
 		round.height = 0.2f;
 		ball.AddComponent<Animation>();
-		touch.snowBall = ball;
-
-		PlaneScroller scroller = Art.Obj("PlaneScroller").AddComponent<PlaneScroller>();
-		scroller.planes.Add(Layer("Plan1", scroller.transform, 4f, 1f, 0));
-		scroller.planes.Add(Layer("Plan2", scroller.transform, 8f, 0.5f, 1));
-		return game;
+		return ball;
 	}
 
 	// Sticks sit at the world origin (Joystick shifts its zone by its position); their fingers ride with the camera.

@@ -68,13 +68,7 @@ public static class Scenes
 		// The sticks go on once About or the settings have been up; a throw then can hit the snowman.
 		touch.leftJoystick = Stick("LeftJoystick", Joystick.FillType.Left, cam.transform);
 		touch.rightJoystick = Stick("RightJoystick", Joystick.FillType.Right, cam.transform);
-		touch.snowBall = Art.Prefab("SnowBall");
-		touch.snowBall.AddComponent<SnowBall>();
-		Art.Animated(touch.snowBall, "fly*");
-		CapsuleCollider ball = touch.snowBall.AddComponent<CapsuleCollider>();
-		ball.radius = 0.1f;
-		ball.height = 0.2f;
-		touch.snowBall.AddComponent<Animation>();
+		touch.snowBall = Level.SnowBallPrefab();
 		Art.Obj("PlaneScroller").AddComponent<PlaneScroller>();
 		GameObject snowman = Art.Obj("Snowman", null, 0f, -0.1f, 4f);
 		Art.Animated(snowman, "idle*", "show", "death");

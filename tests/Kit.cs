@@ -16,9 +16,11 @@ public static class Kit
 		BillingStore.Clear();
 		AdMobAndroid.Reset();
 		foreach (var s in new[] { Tuple.Create(typeof(Joystick), "enumeratedJoysticks", (object)false), Tuple.Create(typeof(Bee), "nextCountLines", (object)0),
-			Tuple.Create(typeof(HandUnderSnow), "lastTimeVinilShow", (object)0f) })
+			Tuple.Create(typeof(HandUnderSnow), "lastTimeVinilShow", (object)0f), Tuple.Create(typeof(AdMob), "bannerCreated", (object)false) })
 			s.Item1.GetField(s.Item2, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, s.Item3);
 		DanceSnowmenScenario.isDance = false;
+		typeof(Settings).GetProperty("State").SetValue(null, SettingsState.OFF);
+		MenuController.ExtraLevel = null;
 		GameState.State = GameState.StateEnum.MENU;
 		HallOfFame.isDisplayed = false;
 	}

@@ -1,6 +1,5 @@
 // J1–J9, J11–J14, J16: the menu, screens, loading screens and purchases, played through the example's scenes (Scenes.Register).
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static ScreenKit;
@@ -11,9 +10,6 @@ public static class ScreenKit
 	public static void Open(string scene = "Menu", System.Action setup = null)
 	{
 		Kit.Reset();
-		typeof(AdMob).GetField("bannerCreated", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-		typeof(Settings).GetProperty("State").SetValue(null, SettingsState.OFF);
-		MenuController.ExtraLevel = null;
 		if (setup != null) setup();
 		Scenes.Register();
 		Engine.LoadScene(scene);
