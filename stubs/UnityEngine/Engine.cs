@@ -176,7 +176,7 @@ namespace UnityEngine
 		// ---- object registry ----
 
 		internal static void Register(GameObject go) { s_Objects.Add(go); }
-		internal static IEnumerable<GameObject> Objects() { return s_Objects.ToList(); }
+		internal static IEnumerable<GameObject> Objects() { return s_Objects; }
 
 		internal static IEnumerable<GameObject> Subtree(GameObject root)
 		{
