@@ -56,7 +56,7 @@ public static class Art
 
 	public static AudioClip Sound(string name, float length = 0.5f) { return AudioClip.Create(name, length); }
 
-	/// <summary>A legacy clip moving local y by dy over length seconds, with an event at its end.</summary>
+	/// <summary>A legacy clip setting local y from 0 to dy over length seconds, with an event at its end.</summary>
 	public static AnimationClip MoveClip(float length, float dy, string endEvent = null)
 	{
 		AnimationClip clip = new AnimationClip();

@@ -39,13 +39,16 @@ public static class Program
 				return true;
 			case "touch":
 				TouchPhase phase;
-				if (w.Length < 5 || !Enum.TryParse(w[4], true, out phase)) return false;
-				Engine.SetTouch(int.Parse(w[1]), Num(w[2]), Num(w[3]), phase);
+				int finger;
+				float x, y;
+				if (w.Length < 5 || !int.TryParse(w[1], out finger) || !Num(w[2], out x) || !Num(w[3], out y) || !Enum.TryParse(w[4], true, out phase)) return false;
+				Engine.SetTouch(finger, x, y, phase);
 				Engine.Step();
 				return true;
 			case "wait":
-				if (w.Length < 2) return false;
-				Engine.Run(Num(w[1]));
+				float seconds;
+				if (w.Length < 2 || !Num(w[1], out seconds)) return false;
+				Engine.Run(seconds);
 				return true;
 			case "show":
 				Show();
@@ -54,7 +57,7 @@ public static class Program
 		return false;
 	}
 
-	static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+	static bool Num(string s, out float f) { return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f); }
 
 	static void Show()
 	{

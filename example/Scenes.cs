@@ -137,8 +137,8 @@ public static class Scenes
 		AudioClip[] sounds = System.Array.ConvertAll(new int[7], i => Art.Sound("note"));
 		for (int i = 0; i < 7; i++)
 		{
-			GameObject go = Art.Obj("FlyBox" + i, plan1, -1.5f + i * 0.5f, 0.6f, 0f);
-			Art.Box(go, 0.4f, 0.4f, 0.6f);
+			GameObject go = Art.Obj("FlyBox" + i, plan1, -0.9f + i * 0.3f, 0.6f, 0f);
+			Art.Box(go, 0.25f, 0.4f, 0.6f);
 			go.AddComponent<Animation>();
 			go.AddComponent<AudioSource>();
 			FlyBox box = go.AddComponent<FlyBox>();

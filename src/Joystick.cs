@@ -139,8 +139,7 @@ public class Joystick : MonoBehaviour
 	// finding joystick objects
 	static void FindJoysticks ()
 	{
-		// The list is static and built once, so joysticks created after the first Awake are never
-		// added.
+		// The list is static; it is built again once a stick in it has been destroyed (OnDestroy).
 		if (enumeratedJoysticks) 
 		{
 			return;
@@ -181,6 +180,11 @@ public class Joystick : MonoBehaviour
 		
 		FindJoysticks();
 		InitTouchZone();
+	}
+
+	void OnDestroy ()
+	{
+		enumeratedJoysticks = false;
 	}
 
 	public void InitTouchZone(bool showMenu = false)

@@ -328,6 +328,11 @@ public class EvilTargetsATests
 		Assert.NotNull(man.GetComponentInChildren<EclipseEye>());
 		Assert.False(place.collider.enabled);
 
+		// A ball thrown aside now flies past the far layer until the eclipse ends; the layer copies go without errors.
+		((TouchController)Object.FindObjectOfType(typeof(TouchController))).transform.position += new Vector3(-2f, 0f, 0f);
+		Engine.SetTouch(9, 1000f, 300f, TouchPhase.Began);
+		Engine.Step();
+		Engine.SetTouch(9, 1000f, 300f, TouchPhase.Ended);
 		// Hittable in the eclipse's last seconds: the moon falls (EclipseMoonFalls), the eyes go, the sky goes back.
 		Engine.Run(1.1f);
 		Kit.ThrowAt(place.gameObject);

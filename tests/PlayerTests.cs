@@ -73,8 +73,11 @@ public class PlayerTests
 	[Fact]
 	public void JoystickRules()
 	{
-		Kit.Reset();
-		TouchController player = Kit.Level("E01L00").player.GetComponent<TouchController>();
+		// Played from the menu: the level's sticks take the place of the menu's.
+		ScreenKit.Open();
+		Engine.LoadScene("E01L00");
+		Engine.Step();
+		TouchController player = (TouchController)Object.FindObjectOfType(typeof(TouchController));
 		Joystick left = player.leftJoystick, right = player.rightJoystick;
 
 		// Zones by fill type: the middle strip and the top strip (108 px) belong to neither stick.

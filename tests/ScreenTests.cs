@@ -288,8 +288,11 @@ public class ScreenTests
 	public void J11_Achievements()
 	{
 		Open("E01L00");
+		TouchController player = Find<TouchController>();
 		for (int i = 0; i < 7; i++)
 		{
+			// Each box is in the player's reach.
+			Assert.InRange(GameObject.Find("FlyBox" + i).transform.position.x, player.minLimit.x, player.maxLimit.x);
 			Kit.ThrowAt(GameObject.Find("FlyBox" + i));
 			if (i < 6) Assert.Equal(0, PlayerPrefs.GetInt("CompliteHarmony"));
 		}

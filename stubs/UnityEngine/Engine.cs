@@ -84,6 +84,7 @@ namespace UnityEngine
 		/// <summary>A tap on the object's collider: OnMouseDown then OnMouseUpAsButton to its scripts.</summary>
 		public static bool Click(GameObject go)
 		{
+			RunStarts();
 			if (!go || !go.m_Active || go.m_IsAsset || !go.m_Components.OfType<Collider>().Any(c => c.enabled)) return false;
 			Send(go, "OnMouseDown", null, false, false);
 			Send(go, "OnMouseUpAsButton", null, false, false);
