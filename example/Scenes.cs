@@ -123,6 +123,7 @@ public static class Scenes
 		Transform plan1 = GameObject.Find("Plan1").transform;
 		SnowMansSpawner line = Art.Obj("SnowMansSpawner", plan1).AddComponent<SnowMansSpawner>();
 		line.snowman = SnowmanPrefab().gameObject;
+		line.rotation = Quaternion.identity;
 		line.xMinLimit = -1.5f;
 		line.xMaxLimit = 1.5f;
 		line.max = 4;

@@ -35,7 +35,7 @@ public class AlienRunSmoke : Enemy {
         alie.transform.parent = this.enemyTransform.parent;
         alie.transform.position = this.enemyTransform.position;
         // angleY 180 faces the runner the other way, for the back run.
-        alie.transform.rotation = new Quaternion( 0, angleY, 0, 0 );
+        alie.transform.rotation = Quaternion.Euler( 0, angleY, 0 );
     }
 	
     public void  AlienRunSmokeAnim (){

@@ -350,18 +350,13 @@ public static class AnimationFactory
     }
 
     /// <summary>
-    /// Removing one named clip is replaced by destroying and recreating the whole Animation
-    /// component, so every other clip on the object is lost as well.
+    /// Removes only the named clip; the object's other clips stay.
     /// </summary>
     private static void DeleteClipIfExists(GameObject obj, string clipName)
     {
         if (obj.animation[clipName] != null)
         {
-            Component animationOld = obj.GetComponent<Animation>();
-            // DestroyImmediate is needed because a deferred Destroy would leave the old component
-            // in place until the end of the frame, next to the new one.
-            UnityEngine.Object.DestroyImmediate(animationOld);
-            obj.AddComponent(typeof(Animation));
+            obj.animation.RemoveClip(clipName);
         }
     }
 

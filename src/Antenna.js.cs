@@ -129,6 +129,7 @@ public class Antenna : Enemy {
         if (isAntennaRun) {
             timeEndWaveAnimation = timeEndAlienSignal;
             base.collider.enabled = false;
+            signalConnection = true;
         }
         return isAntennaRun;
     }

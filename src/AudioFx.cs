@@ -69,7 +69,9 @@ public class AudioFx : MonoBehaviour
             }
             else
             {
-                this.defaultVolume = audio.volume;
+                // A source muted already keeps the volume saved before.
+                if (audio.volume != 0)
+                    this.defaultVolume = audio.volume;
                 audio.volume = 0;
             }
         }

@@ -46,7 +46,7 @@ public class Bat : Enemy
 			CapsuleCollider collider = enemyTransform.collider as CapsuleCollider;
 			collider.height = 0.45f;
 			collider.radius = 0.11f;
-			collider.center = new Vector3(0.0f, -0.03f, collider.transform.position.z);
+			collider.center = new Vector3(0.0f, -0.03f, collider.center.z);
 			// Random.value is in [0,1), so left and right are chosen about equally often.
 			PlayRotateAnimation(Random.value >= 0.5f);
 			break;
@@ -133,6 +133,7 @@ public class Bat : Enemy
 	public void PlayFlyAnimation(int left)
 	{
 		this.PlayAudioSource(hitSound);
+		state = State.fly;
 		// Snaps to the wake clip's final angle so the fly curves start from a known rotation.
 		enemyTransform.localRotation = Quaternion.Euler(0.0f, 0.0f, left == 1 ?  330 :  30);
 		Anim.Play("fly");

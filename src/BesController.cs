@@ -15,11 +15,11 @@ public class BeeController : MonoBehaviour {
 	private float stopTime;	
 		
 	/// <summary>
-	/// Counts consecutive hits in line order; any out-of-order hit resets to zero, and after one
-	/// mass spawn it never triggers again.
+	/// Counts consecutive hits in line order; any out-of-order hit resets to zero, and from the one
+	/// mass spawn on it never triggers again.
 	/// </summary>
 	public bool BeeDied(int linesCount) {
-		if(this.state == BeeControllerStates.SPAWN_END) {
+		if(this.state != BeeControllerStates.WAIT) {
 			return false;
 		}
 

@@ -39,7 +39,7 @@ public class EnemyWithAnimation : Enemy
 
 	void LateUpdate()
 	{
-		if (noRotation)
+		if (noRotation && pivot != null)
 		{
 			enemyTransform.localRotation = rotation;
 		}

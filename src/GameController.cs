@@ -202,7 +202,7 @@ public class GameController : MonoBehaviour
 		}
 
 		if (Settings.GetPref (Settings.Prefs.sound) == 1) {
-			if (_gameTime <= 10 && _gameTime != 0 && !isEndSound) {
+			if (_gameTime <= 10 && _gameTime != 0 && !isEndSound && !isBonusInCastle) {
 				isEndSound = true;
 				countdownSoundSource.loop = false;
 				countdownSoundSource.volume = 0.9f;

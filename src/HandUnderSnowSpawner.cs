@@ -56,9 +56,8 @@ public class HandUnderSnowSpawner : Spawner
 		do 
 		{
 			exit = false;
-			// The upper bound is excluded, so the last place is never used; with all usable places
-			// taken this loop never ends.
-			index = Random.Range(0, childrenHandPlaces.Length - 1);
+			// The int upper bound is excluded, so every place can be drawn.
+			index = Random.Range(0, childrenHandPlaces.Length);
 			
 			foreach (Hand spawnedHand in hands)
 			{
@@ -72,9 +71,8 @@ public class HandUnderSnowSpawner : Spawner
 		
         hand.transform.parent = childrenHandPlaces[index].transform;
         hand.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-        // These raw values are not a unit quaternion; Unity normalizes, so it is either a half
-        // turn about Y or none.
-        hand.transform.localRotation = new Quaternion(0.0f, Random.value > 0.5f ? 180 : 0, 0.0f, 0.0f);
+        // Either a half turn about Y or none.
+        hand.transform.localRotation = Quaternion.Euler(0.0f, Random.value > 0.5f ? 180 : 0, 0.0f);
         
         return new Hand(hand, index);
     }

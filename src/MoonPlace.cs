@@ -113,7 +113,7 @@ public class MoonPlace : EclipseEnemy
         moon.transform.parent = plane2.transform;
         moon.transform.localPosition = new Vector3(moon.transform.localPosition.x, moon.transform.localPosition.y, -0.2f);
         AnimationFactory.FlyXYZRotateXYZWScaleXYZ(moon, moonMoveTo, moonFallSpeed,
-            new Quaternion(0, 0, moon.transform.localRotation.z + Mathf.PI, 1f), moon.transform.localScale, "Fall", "FallStoped");
+            Quaternion.Euler(0, 0, moon.transform.localRotation.eulerAngles.z + 180f), moon.transform.localScale, "Fall", "FallStoped");
     }
 
     void FixedUpdate()
@@ -187,7 +187,8 @@ public class MoonPlace : EclipseEnemy
                     Color color = new Color(0f, 0f, 0f, 0f);
                     updateEclipseColor(color);
                     eclipseState = EclipseStates.NOT_ECLIPSE;
-                    collider.enabled = false;
+                    // Another hit starts a new eclipse, unless the moon has fallen (it is under Plan2 now).
+                    collider.enabled = moon.transform.parent == enemyTransform;
                 }
                 break;
             case EclipseStates.MOON_FALLS:

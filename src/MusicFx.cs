@@ -85,7 +85,9 @@ public class MusicFx : MonoBehaviour
             }
             else
             {
-                MusicFx.defaultVolume = gameObject.audio.volume;
+                // A source muted already keeps the volume saved before.
+                if (gameObject.audio.volume != 0)
+                    MusicFx.defaultVolume = gameObject.audio.volume;
                 gameObject.audio.volume = 0;
             }
             gameObject.audio.loop = loop;

@@ -7,8 +7,8 @@ public class Petard : Enemy {
     public tk2dAnimatedSprite fire;
     void StartFly(tk2dAnimatedSprite sprite, int i)
     {
-        // The petard rises 4 units in a third of destroyTime. The StopFly event is keyed at the
-        // full destroyTime.
+        // The petard rises 4 units in a third of destroyTime; StopFly is keyed at the end of the
+        // rise.
         float animTime = destroyTime / 3f;
         AnimationCurve curveX = AnimationCurve.Linear(0f, enemyTransform.position.x,animTime, enemyTransform.position.x);
         AnimationCurve curveY = AnimationCurve.EaseInOut(0f, enemyTransform.position.y, animTime, enemyTransform.position.y + 4);
@@ -19,7 +19,7 @@ public class Petard : Enemy {
 
         AnimationEvent animationEvent = new AnimationEvent();
         animationEvent.functionName = "StopFly";
-        animationEvent.time = destroyTime;
+        animationEvent.time = animTime;
         ac.AddEvent(animationEvent);
         gameObject.animation.AddClip(ac, "move");
         gameObject.animation.Play("move");

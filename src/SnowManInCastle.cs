@@ -61,10 +61,9 @@ public class SnowManInCastle : Enemy {
 			Anim.Play("idle");
 			break;
 		case State.anim_hit:
-			// OnHit switches state to anim_in, and the next line then overwrites it with
-			// anim_death.
-			OnHit();
+			// OnHit leaves state at anim_in, so the "in" clip's end still frees the message object.
 			state = State.anim_death;
+			OnHit();
 			Death(2);
 			break;
 		case State.anim_in:

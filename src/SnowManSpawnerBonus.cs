@@ -66,7 +66,7 @@ public class SnowManSpawnerBonus : MonoBehaviour
 		float xPos = left ? this.xMinLimit : this.xMaxLimit;
 				
 		Vector3 position = new Vector3 (xPos, yPos, zPos);
-		Quaternion rotation = new Quaternion (0, left ? 180 : 0, 0, 0);
+		Quaternion rotation = Quaternion.Euler (0, left ? 180 : 0, 0);
 		GameObject instance = Instantiate (this.snowman, position, rotation) as GameObject;
 		instance.transform.parent = this.transform.parent;
 		

@@ -57,7 +57,7 @@ public class SnowmanRunFromCastle : MonoBehaviour {
 		// Both spawn offsets are relative to this object's x; the chosen side also picks which way
 		// the snowman faces.
 		Vector3 position = new Vector3 (this.transform.position.x + (left ? dxRightFromCenter : dxLeftFromCenter), this.transform.position.y, this.transform.position.z);
-		Quaternion rotation = new Quaternion (0, left ? 180 : 0, 0, 0);
+		Quaternion rotation = Quaternion.Euler (0, left ? 180 : 0, 0);
 		GameObject instance = Instantiate (this.snowman, position, rotation) as GameObject;
 		
 		// Start scale comes from this object's own depth, so it must sit between the z limits for

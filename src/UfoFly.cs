@@ -126,7 +126,7 @@ public class UfoFly : Enemy {
 	}
 
 	void SnowmanRunFromCastle() {
-		Instantiate(snowmanSpawner, snowmanSponerPos, new Quaternion(0.0f, 0.0f, 0.0f, 0.0f) );
+		Instantiate(snowmanSpawner, snowmanSponerPos, Quaternion.identity );
 	}
 	
 	public void ExplosionAnimationComplete(tk2dAnimatedSprite sprite, int clipId) {
@@ -145,10 +145,9 @@ public class UfoFly : Enemy {
 		collider.enabled = false;
 		state = State.broken;
 
-		// Target x and y are relative to the parent's local position, but y starts from the world
-		// position.
+		// Target x and y are relative to the parent's local position.
 		AnimationCurve curveX = AnimationCurve.Linear(0f, enemyTransform.localPosition.x, 2.0f, positionCastle.x - enemyTransform.parent.localPosition.x);
-		AnimationCurve curveY = AnimationCurve.Linear(0f, enemyTransform.position.y, 2.0f, positionCastle.y - enemyTransform.parent.localPosition.y);
+		AnimationCurve curveY = AnimationCurve.Linear(0f, enemyTransform.localPosition.y, 2.0f, positionCastle.y - enemyTransform.parent.localPosition.y);
 		AnimationCurve curveZ = AnimationCurve.Linear(0f, enemyTransform.localPosition.z, 2.0f, positionCastle.z - enemyTransform.localPosition.z);
 		AnimationClip clip_destroy = new AnimationClip();
 		clip_destroy.name = "destroy";

@@ -39,7 +39,7 @@ public class WindowWicked : Enemy
 		// both ways.
 		for( int i = 0; i < theBatCount; ++i )
 		{
-			GameObject g = Instantiate( theBat, enemyTransform.position, new Quaternion(0,0,0,0) ) as GameObject;
+			GameObject g = Instantiate( theBat, enemyTransform.position, Quaternion.identity ) as GameObject;
 			
 			// Spawned bats get a larger collider than the one a woken bat gets.
 			CapsuleCollider collider = g.collider as CapsuleCollider;

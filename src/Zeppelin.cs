@@ -48,9 +48,8 @@ public class Zeppelin : Enemy
 
     public override void OnTriggerEnter(Collider obj)
     {
-        // This reads the zeppelin's own collider, not obj, so whether the early return happens
-        // depends on this object's components, not on what hit it.
-        SnowBall ballComponent = collider.GetComponent<SnowBall>();
+        // Snowballs fly past; the mine brings it down.
+        SnowBall ballComponent = obj.GetComponent<SnowBall>();
         if (ballComponent != null)
         {
             return;

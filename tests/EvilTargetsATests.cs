@@ -189,31 +189,16 @@ public class EvilTargetsATests
 	public void E2_Zeppelin()
 	{
 		Zeppelin z = null;
-		Table table = null;
-		Open(() =>
-		{
-			table = MakeTable();
-			z = MakeZeppelin(Plan(2), 0f, 0.5f, 2f, 0.5f);
-		});
+		Open(() => z = MakeZeppelin(Plan(2), 0f, 0.5f, 2f, 0.5f));
 
 		// Patrol: to the right border, then it turns about (mirrored) and heads left.
 		Engine.Run(0.7f);
 		Assert.True(z.transform.localScale.x < 0f && z.transform.localPosition.x < 0.5f);
-
-		// Hit: Zeppeline, score, the damaged sprite in flames, the view shakes, the artefact drops to the table.
+		// A snowball does not bring it down.
 		Kit.ThrowAt(z.gameObject);
-		Assert.True(Passed(A.Zeppeline));
-		Assert.Equal("100", Score);
-		Assert.Equal("zeppelin_damaged", z.Anim.CurrentClip.name);
-		Assert.True(z.GetComponentsInChildren<MineExplosion>().Length >= 3);
-		Assert.NotEqual(Vector3.zero, Camera.main.transform.localPosition);
-		Artefact art = table.GetComponentInChildren<Artefact>();
-
-		// The wreck falls and goes; the artefact lands by the table.
-		Engine.Run(4.5f);
-		Assert.False(z);
-		Assert.True(art.transform.localPosition == new Vector3(3f, -0.55f, -0.5f));
-		Assert.Equal(Vector3.zero, Camera.main.transform.localPosition);
+		Assert.False(Passed(A.Zeppeline));
+		Assert.Equal("0", Score);
+		Assert.Empty(z.GetComponentsInChildren<MineExplosion>());
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -222,21 +207,34 @@ public class EvilTargetsATests
 	{
 		MineSpawner sp = null;
 		Skull s = null;
+		Zeppelin z = null;
+		Table table = null;
 		Open(() =>
 		{
-			MakeTable();
+			table = MakeTable();
 			s = MakeSkull(3f, 99f, 1f);
 			sp = MakeSpawner();
-			MakeZeppelin(Plan(1), -1.5f, -0.3f, 1f, 1.5f);
+			z = MakeZeppelin(Plan(1), -1.5f, -0.3f, 1f, 1.5f);
 		});
 		Kit.ThrowAt(s.gameObject);
 
-		// The mine comes down into the zeppelin's way: both blow up, the mine scores nothing and the hanger keeps its chain.
-		Engine.Run(5f);
-		Assert.False(sp.mine);
-		Assert.True(Passed(A.Zeppeline));
+		// The mine comes down into the zeppelin's way: both blow up (Zeppeline), the mine scores nothing and the hanger keeps its chain.
+		// The damaged sprite in flames, the view shakes, the artefact drops to the table.
+		for (int i = 0; i < 600 && !Passed(A.Zeppeline); i++) Engine.Step();
 		Assert.Equal("110", Score);
+		Assert.Equal("zeppelin_damaged", z.Anim.CurrentClip.name);
+		Assert.True(z.GetComponentsInChildren<MineExplosion>().Length >= 3);
+		Assert.NotEqual(Vector3.zero, Camera.main.transform.localPosition);
+		Artefact art = table.GetComponentInChildren<Artefact>();
+		Engine.Step();
+		Assert.False(sp.mine);
 		Assert.True(sp.collider.enabled && sp.chain);
+
+		// The wreck falls and goes; the artefact lands by the table.
+		Engine.Run(5f);
+		Assert.False(z);
+		Assert.True(art.transform.localPosition == new Vector3(3f, -0.55f, -0.5f));
+		Assert.Equal(Vector3.zero, Camera.main.transform.localPosition);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -320,6 +318,10 @@ public class EvilTargetsATests
 		foreach (Grave g in graves) Kit.ThrowAt(g.gameObject);
 		Assert.True(Passed(A.EclipseChanisOnGraves));
 
+		// An eclipse left to run out: the moon can be hit again for another.
+		Kit.ThrowAt(place.gameObject);
+		Engine.Run(4.5f);
+		Assert.True(place.collider.enabled);
 		// The moon (EclipseHitTheMoon): the shadow slides over it, the moon comes near, the snowmen get eyes.
 		Kit.ThrowAt(place.gameObject);
 		Assert.True(Passed(A.EclipseHitTheMoon));
@@ -339,7 +341,7 @@ public class EvilTargetsATests
 		Assert.True(Passed(A.EclipseMoonFalls));
 		Assert.Null(man.GetComponentInChildren<EclipseEye>());
 		Engine.Run(1.5f);
-		Assert.False(place.moon.active);
+		Assert.False(place.moon.active || place.collider.enabled);
 		Assert.Equal(24f, place.transform.position.z, 3);
 		Assert.NotNull(place.GetComponentInChildren<Artefact>());
 		Assert.False(ghosts.active);
@@ -501,8 +503,12 @@ public class EvilTargetsATests
 		Assert.Equal(0f, next.transform.parent.parent.parent.localPosition.z, 3);
 		Assert.Equal(4, Object.FindObjectsOfType(typeof(PlanSnowmanInCage)).Length);
 
+		// No countdown in the bonus's last seconds, nor after it.
+		Engine.Run(24f);
+		Assert.False(game.countdownSoundSource.isPlaying);
 		// Bonus over: planes gone, zoom out, the player back with its limits, the level clock goes on.
-		Engine.Run(28.5f);
+		Engine.Run(4.5f);
+		Assert.False(game.countdownSoundSource.isPlaying);
 		Assert.Empty(Object.FindObjectsOfType(typeof(PlanSnowmanInCage)));
 		Assert.Equal(1f, Camera.main.orthographicSize);
 		Assert.Equal(new Vector3(-1f, -0.5f, 0f), player.minLimit);

@@ -144,27 +144,46 @@ public class EvilTargetsBTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	[Fact]
-	public void BeeController_OutOfOrderBeeResetsCount()
+	// Twelve bees, three a line, hit in the given line order.
+	static SnowMansSpawner HitBees(params string[] lines)
 	{
 		SnowMansSpawner line = null;
 		Open(() =>
 		{
 			Art.Obj("BeeController", Plan(1)).AddComponent<BeeController>().massRespawnTime = 3f;
-			Obj.Instantiate(BeeSpawnerPrefab(8));
+			Obj.Instantiate(BeeSpawnerPrefab(12));
 			line = SnowmanLine(Plan(1), 1);
 		});
 		Engine.Step(2);
-		// Lines 0, 1, 2, then the second bee of line 0 resets the count, so line 3 no longer completes it.
 		Bee[] bees = All<Bee>();
-		foreach (string l in new[] { "0", "1", "2", "0", "3" })
+		foreach (string l in lines)
 		{
 			Bee bee = bees.First(b => b && b.collider.enabled && Clip(b.beBody.transform) == "fly_" + l);
 			Kit.ThrowAt(bee.gameObject);
 			Assert.False(bee.collider.enabled);
 		}
+		return line;
+	}
+
+	[Fact]
+	public void BeeController_OutOfOrderBeeResetsCount()
+	{
+		// Lines 0, 1, 2, then the second bee of line 0 resets the count, so line 3 no longer completes it.
+		SnowMansSpawner line = HitBees("0", "1", "2", "0", "3");
 		Assert.False(Passed(A.Bee1234));
 		Assert.Equal(1, line.max);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void BeeController_SecondRunDuringMassSpawn()
+	{
+		// The count starts again and four more come in order while the mass spawn runs: the line still gets its own values back.
+		SnowMansSpawner line = HitBees("0", "1", "2", "3", "1", "0", "1", "2", "3");
+		Assert.Equal(30, line.max);
+		Engine.Run(3f);
+		Assert.Equal(1, line.max);
+		Assert.Equal(new Vector2(5f, 5f), line.spawnInterval);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -277,14 +296,17 @@ public class EvilTargetsBTests
 		});
 		// Hands come up one at a time holding a lamp, a horseshoe or, now and then, the vinyl; each hit breaks it.
 		RunUntil(() => All<HandUnderSnow>().Length == 1);
+		var places = new System.Collections.Generic.HashSet<Transform>();
 		for (int i = 0; i < 60 && All<Gramophone>().Length == 0; i++)
 		{
 			RunUntil(() => All<HandUnderSnow>().Any(x => x.theShoulderGroup.active));
 			HandUnderSnow hand = All<HandUnderSnow>().First(x => x.theShoulderGroup.active);
+			places.Add(hand.transform.parent);
 			Kit.ThrowAt(hand.gameObject);
 			Assert.True(hand.theBrokenGroup.active && !hand.theShoulderGroup.active);
 		}
 		Assert.True(Passed(A.Gramophone));
+		Assert.Equal(2, places.Count);
 		Assert.True(GameObject.Find("VinilBroken").active);
 		// The gramophone pauses the music, plays with its notes and the snowmen dance; then it fades out and the music comes back.
 		Assert.False(music.isPlaying);
@@ -405,12 +427,14 @@ public class EvilTargetsBTests
 		Assert.True(Passed(A.WindowsInHouse1));
 		Assert.Equal("10", Score);
 		Assert.Equal(6, All<Bat>().Count(b => Clip(b) == "fly"));
-		// A flying bat hit falls dead.
-		Bat flying = tree[0];
+		// A flying bat hit falls dead, a window's bat too.
+		Bat flying = tree[0], fromWindow = All<Bat>().First(b => b != tree[0] && b != tree[1]);
 		for (int i = 0; i < 10 && !flying.animation.IsPlaying("fall"); i++) Kit.ThrowAt(flying.gameObject);
-		Assert.Equal("18", Score);
+		Kit.ThrowAt(fromWindow.gameObject);
+		Assert.True(fromWindow.animation.IsPlaying("fall"));
+		Assert.Equal("26", Score);
 		Engine.Run(3f);
-		Assert.False(flying);
+		Assert.False(flying || fromWindow);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -516,6 +540,7 @@ public class EvilTargetsBTests
 	{
 		SnowMansSpawner line = Art.Obj("SnowMansSpawner", p, 0f, 0f, 2f).AddComponent<SnowMansSpawner>();
 		line.snowman = SnowMan();
+		line.rotation = Quaternion.identity;
 		line.max = max;
 		line.spawnInterval = new Vector2(5f, 5f);
 		line.spawnPosition = new Vector3(9f, -2.5f, 6f);

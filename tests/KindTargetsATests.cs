@@ -47,6 +47,7 @@ public class KindTargetsATests
 			GameObject prefab = Scenes.SnowmanPrefab().gameObject;
 			line = Art.Obj("SnowMansSpawner", Plan1).AddComponent<SnowMansSpawner>();
 			line.snowman = prefab;
+			line.rotation = Quaternion.identity;
 			line.xMinLimit = -1.5f;
 			line.xMaxLimit = 1.5f;
 			line.max = 3;

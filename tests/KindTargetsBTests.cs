@@ -212,6 +212,7 @@ public class KindTargetsBTests
 	public void K9_AlienChain()
 	{
 		Lv(Aliens);
+		GameObject.Find("Plan1").transform.position += new Vector3(0f, 0.5f, 0f);
 		// The door opens (the bird on the fence, K8); the antenna is hit and still sends when the alien waves: the link.
 		alien.PlayOpenDoor();
 		Kit.ThrowAt(antenna.gameObject);
@@ -232,14 +233,30 @@ public class KindTargetsBTests
 		Engine.Run(1f);
 		UfoFly ufo = Find<UfoFly>();
 		Assert.Null(Find<UfoInWater>());
+		// The crash starts where the UFO was hit, in its layer raised by 0.5.
+		float y = ufo.transform.localPosition.y;
 		Kit.ThrowAt(ufo.gameObject);
 		Assert.True(Passed(A.ShootInUFO));
 		Assert.Equal("ufo_broken", ufo.Anim.CurrentClip.name);
+		Assert.Equal(y, ufo.transform.localPosition.y, 1);
 		Assert.Equal("145", Score);
 		// It crashes into the castle: the tower breaks and the snowmen run out.
 		Engine.Run(3f);
 		Assert.Equal("destroy", tower.GetComponent<tk2dAnimatedSprite>().CurrentClip.name);
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType(typeof(SnowMan)));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void K9_AntennaSendsFirst()
+	{
+		Lv(Aliens);
+		// The antenna already sends when the alien comes out to wave: the alien makes the link, and the antenna stays off.
+		Kit.ThrowAt(antenna.gameObject);
+		alien.PlayOpenDoor();
+		Engine.Run(10f);
+		Assert.True(Passed(A.ShootinLocator));
+		Assert.False(antenna.collider.enabled);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -349,6 +366,7 @@ public class KindTargetsBTests
 		Assert.True(Passed(A.ShootInCastleOwner));
 		Engine.Run(0.5f);
 		Assert.Equal("in", owner.Anim.CurrentClip.name);
+		Assert.True(owl.collider.enabled);
 		Assert.Equal("26", Score);
 		Engine.Run(2f);
 		Assert.False(owner);
@@ -403,6 +421,7 @@ public class KindTargetsBTests
 		SnowMansSpawner line = Art.Obj("SnowMansSpawner", plan).AddComponent<SnowMansSpawner>();
 		line.snowman = Target<SnowMan>("SnowMan", null, 0f, 0f, "walk*", "death1", "death2", "death3").gameObject;
 		line.max = 2;
+		line.rotation = Quaternion.identity;
 		line.spawnPosition = new Vector3(0f, -0.4f, 4f);
 		line.spawnInterval = new Vector2(1f, 2f);
 		dance = Art.Obj("DanceScenario").AddComponent<DanceSnowmenScenario>();

@@ -321,6 +321,9 @@ public class ScreenTests
 		Assert.Equal(0f, GameObject.Find("One shot audio").audio.volume);
 		Assert.True(box.audio.isPlaying);
 		Assert.Equal(0f, box.audio.volume);
+		// Played again while muted, they keep the volumes saved before.
+		box.PlayAudioSource();
+		MusicFx.PlayAudioMusic(Camera.main.gameObject);
 		// The settings pause every sound; switched on they come back at their own volumes.
 		Press("Pause");
 		Assert.False(box.audio.isPlaying || Camera.main.audio.isPlaying);

@@ -194,8 +194,16 @@ namespace UnityEngine
 		internal readonly List<Transform> m_Children = new List<Transform>();
 
 		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-		/// <summary>A quaternion built from raw values is normalised when assigned.</summary>
-		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value.Normalized(); } }
+		/// <summary>A quaternion built from raw values is normalised when assigned; an all-zero one is an error, as in the engine.</summary>
+		public Quaternion localRotation
+		{
+			get { return m_LocalRotation; }
+			set
+			{
+				if (Quaternion.Dot(value, value) < 1e-8f) Debug.LogError("Quaternion To Matrix conversion failed because input Quaternion is invalid " + value);
+				m_LocalRotation = value.Normalized();
+			}
+		}
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
 		public Vector3 position
