@@ -26,6 +26,11 @@ public class DanceSnowmenScenario : MonoBehaviour {
 		}
 	}
 	
+	// A level left or restarted mid-dance does not leave the flag set.
+	void OnDestroy () {
+		isDance = false;
+	}
+	
 	public void StartDanceSnowmen()
 	{		
 		// Calling this again mid-dance extends the end time, but the dance itself is not

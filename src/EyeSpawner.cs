@@ -53,9 +53,8 @@ public class EyeSpawner : Spawner
 	void SpawnAnEye()
 	{
 		GameObject obj = Instantiate(Random.value > 0.5 ? eye1 : eye2) as GameObject;
-			// The int Range excludes its upper bound, so the last free place is never chosen; one
-			// place is the only pick when two are free.
-			int rnd = Random.Range(0, emptyEyePlaces.Count - 1);
+			// The int Range excludes its upper bound, so any free place can be chosen.
+			int rnd = Random.Range(0, emptyEyePlaces.Count);
 			obj.transform.parent = (emptyEyePlaces[rnd] as GameObject).transform;
 			obj.transform.localPosition = new Vector3(0f, 0f, 0f);
 

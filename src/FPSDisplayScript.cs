@@ -9,9 +9,8 @@ public class FPSDisplayScript : MonoBehaviour
 
     void Start()
     {
-        timeA = Time.timeSinceLevelLoad;
-		// Keeps the counter alive across scene loads. timeSinceLevelLoad restarts with each level,
-		// so the first window after a load can end early or run long.
+        timeA = Time.time;
+		// Keeps the counter alive across scene loads; Time.time goes on counting through them.
 		DontDestroyOnLoad(this); 
     }
 
@@ -19,14 +18,14 @@ public class FPSDisplayScript : MonoBehaviour
     {
         // Counts frames in windows of just over a second. The +1 counts the frame that closes the
         // window; fps is reset after lastFPS is copied.
-        if (Time.timeSinceLevelLoad - timeA <= 1)
+        if (Time.time - timeA <= 1)
         {
             fps++;
         }
         else
         {
             lastFPS = fps + 1;
-            timeA = Time.timeSinceLevelLoad;
+            timeA = Time.time;
             fps = 0;
         }
     }

@@ -233,10 +233,12 @@ public class Joystick : MonoBehaviour
 				Screen.height - xPadding);
 		}
 		
-		// This offset applies to every fill type, so Full is shifted twice by the transform
-		// position.
-		defaultRect.x += transform.position.x * Screen.width;
-		defaultRect.y += transform.position.y * Screen.height;
+		// The other fill types get the transform offset here; Full has had it already.
+		if (fillType != FillType.Full)
+		{
+			defaultRect.x += transform.position.x * Screen.width;
+			defaultRect.y += transform.position.y * Screen.height;
+		}
 		
 		touchZone = defaultRect;
 		// Full deflection equals a third of the zone size; a 600 px wide zone gives 200 px.

@@ -24,12 +24,11 @@ public class SantaWithDeers : Enemy {
 	
 	void FixedUpdate () {
 
-		// Beyond |x| 10 the sound is stopped; the else branch resets the flag, so the stop repeats
-		// every other step.
+		// Beyond |x| 10 the sound is stopped once and stays off until the sleigh is back.
 		if (!isSoundStopped && (transform.position.x < -10 || enemyTransform.position.x > 10)) {
 			isSoundStopped = true;
 			StopAudioSource();
-		} else {
+		} else if (transform.position.x >= -10 && enemyTransform.position.x <= 10) {
 			isSoundStopped = false;
 			if (timePlaySound != 0 && timePlaySound < Time.time) {
 				timePlaySound = Time.time + 3.0f;

@@ -46,6 +46,8 @@ public class Skeleton : Enemy
 		}
 		
 		state = SkeletonState.DEATH;
+		// A skeleton shot while rising does not go on to idle.
+		needTime = 0.0f;
 		
 		AddScore(deathScore);
 		
@@ -64,8 +66,8 @@ public class Skeleton : Enemy
 		switch( state )
 		{
 			case SkeletonState.DEATH:
-				// Entered both while rising and after death; after death the object is destroyed
-				// within 0.3 s.
+				// Entered both while rising and after death; OnHit clears needTime, so only the rise
+				// ends here.
 				if( needTime != 0.0f && needTime < Time.time )
 				{
 					state = SkeletonState.ALIVE;

@@ -64,6 +64,9 @@ public class SnowmanParashut : Enemy {
 		animation.Stop();
 		Death.SetActiveRecursively(true);
 		Fly.SetActiveRecursively(false);
+		Falls.SetActiveRecursively(false);
+		// FixedUpdate no longer steers the body; the fall clip takes it down.
+		enabled = false;
 
 		// Falls to yMin, and FallStop then destroys it.
 		Fall(1.1f, "fall", yMin);
