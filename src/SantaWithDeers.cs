@@ -25,10 +25,11 @@ public class SantaWithDeers : Enemy {
 	void FixedUpdate () {
 
 		// Beyond |x| 10 the sound is stopped once and stays off until the sleigh is back.
-		if (!isSoundStopped && (transform.position.x < -10 || enemyTransform.position.x > 10)) {
+		bool outside = transform.position.x < -10 || enemyTransform.position.x > 10;
+		if (!isSoundStopped && outside) {
 			isSoundStopped = true;
 			StopAudioSource();
-		} else if (transform.position.x >= -10 && enemyTransform.position.x <= 10) {
+		} else if (!outside) {
 			isSoundStopped = false;
 			if (timePlaySound != 0 && timePlaySound < Time.time) {
 				timePlaySound = Time.time + 3.0f;
