@@ -115,8 +115,8 @@ public class AchieveCounter : Enemy
 			AnimationCurve curvePosX, curvePosY, curvePosZ;
 			float duration = 0.3f;
 			// Random sign, -1 or 1, so the key flies left or right by 0.4 units.
-			int max = UnityEngine.Random.Range(-1.0f, 1.0f) < 0 ? -1 : 1;
-			curvePosX = AnimationCurve.Linear(0.0f, newKeyObj.transform.localPosition.x, duration, newKeyObj.transform.localPosition.x + 0.4f*max);
+			int sign = UnityEngine.Random.Range(-1.0f, 1.0f) < 0 ? -1 : 1;
+			curvePosX = AnimationCurve.Linear(0.0f, newKeyObj.transform.localPosition.x, duration, newKeyObj.transform.localPosition.x + 0.4f*sign);
 			curvePosY = AnimationCurve.Linear(0.0f, newKeyObj.transform.localPosition.y, duration, newKeyObj.transform.localPosition.y + 0.3f);
 			// Z is held at 0.5 units closer than the start for the whole clip, drawing the key in
 			// front of its layer.
@@ -138,7 +138,7 @@ public class AchieveCounter : Enemy
 		// Read the flag before writing it so the key animation plays only the first time this
 		// achievement is passed; the star always plays.
 		SecretAnimation(obj, !IsAchievePassed(GetLevelE01L00KeyString(key)));
-		PlayerPrefs.SetInt(GetLevelE01L00KeyString(key).ToString(), 1);
+		PlayerPrefs.SetInt(GetLevelE01L00KeyString(key), 1);
 	}
 	
 	/// <summary>
@@ -152,7 +152,7 @@ public class AchieveCounter : Enemy
 	//LEVEL E02L00
 	public static void SetAchievePassed(Achieves_E02L00 key, GameObject obj) {
 		SecretAnimation(obj, !IsAchievePassed(GetLevelE02L00KeyString(key)));
-		PlayerPrefs.SetInt(GetLevelE02L00KeyString(key).ToString(), 1);
+		PlayerPrefs.SetInt(GetLevelE02L00KeyString(key), 1);
 	}
 	
 	private static string GetLevelE02L00KeyString(Achieves_E02L00 key) {

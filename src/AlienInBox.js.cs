@@ -56,9 +56,9 @@ public class AlienInBox : Enemy {
         // The "jump" frame event spawns the jumping alien at its set local offset and awards
         // deathScore.
         case "jump":
-            GameObject AlienJump = Instantiate(alienJump) as GameObject;
-            AlienJump.transform.parent = this.enemyTransform;
-            AlienJump.transform.localPosition = alienJumpPosition;
+            GameObject jumpingAlien = Instantiate(alienJump) as GameObject;
+            jumpingAlien.transform.parent = this.enemyTransform;
+            jumpingAlien.transform.localPosition = alienJumpPosition;
             this.PlayAudioSource(jumpsOfTheBoxSound);
             AddScore (deathScore);
             break;
@@ -163,7 +163,7 @@ public class AlienInBox : Enemy {
     public override void OnHit () {		
         this.PlayAudioSource(closeDoorSound);
         this.Anim.Play("close");
-        // This reset is made pointless by line 284, which always sets the deadline again.
+        // This reset is made pointless by the assignment below, which always sets the deadline again.
         timeNextAnimation = 0;
 		
         StopWaveAnimation ();
@@ -244,11 +244,11 @@ public class AlienInBox : Enemy {
     private void UpdateWaveAnimation () {
         // First makes the next ring if it is due, then ends the whole wave once the end time has
         // passed.
-        if (timeStartWaveAnimation != 0 && this.timeStartWaveAnimation < Time.time) {
+        if (timeStartWaveAnimation != 0 && timeStartWaveAnimation < Time.time) {
             timeStartWaveAnimation = 0;
             CreateWaveAnimation ();
         }
-        if (timeEndWaveAnimation != 0 && this.timeEndWaveAnimation < Time.time) {
+        if (timeEndWaveAnimation != 0 && timeEndWaveAnimation < Time.time) {
             timeEndWaveAnimation = 0;
             timeStartWaveAnimation = 0;
             StopWaveAnimation ();

@@ -189,8 +189,8 @@ public class AlienPressTrigger : Enemy {
                 this.triggerPosY = this.triggerMinPosY;
             }
 
-            // x is read from base.transform, but y and z are read from enemyTransform.
-            this.startPosAlien = new Vector3(base.transform.localPosition.x, this.enemyTransform.localPosition.y, this.enemyTransform.localPosition.z);
+            // x is read from transform, but y and z are read from enemyTransform.
+            this.startPosAlien = new Vector3(transform.localPosition.x, this.enemyTransform.localPosition.y, this.enemyTransform.localPosition.z);
             this.startPosTrigger = new Vector3(this.dinamitTrigger.transform.localPosition.x, this.dinamitTrigger.transform.localPosition.y, this.dinamitTrigger.transform.localPosition.z);
 			
             break;

@@ -70,11 +70,11 @@ public class Antenna : Enemy {
     }
 
     private void  UpdateWaveAnimation (){
-        if (timeStartWaveAnimation != 0 && this.timeStartWaveAnimation < Time.time) {
+        if (timeStartWaveAnimation != 0 && timeStartWaveAnimation < Time.time) {
             timeStartWaveAnimation = 0;
             CreateWaveAnimation ();
         }
-        if (timeEndWaveAnimation != 0 && this.timeEndWaveAnimation < Time.time) {
+        if (timeEndWaveAnimation != 0 && timeEndWaveAnimation < Time.time) {
             timeEndWaveAnimation = 0;
             timeStartWaveAnimation = 0;
             StopWaveAnimation ();
@@ -84,7 +84,7 @@ public class Antenna : Enemy {
 
     private void OnStopWaveAnimation (){
         // Without a link, the antenna can be shot again once it stops.
-        base.collider.enabled = !this.signalConnection;
+        collider.enabled = !this.signalConnection;
         Anim.Stop ();
         StopAudioSource();
     }
@@ -97,7 +97,7 @@ public class Antenna : Enemy {
     public override void  OnHit () {
         // After a link is made, further hits are ignored.
         if (!signalConnection) {
-            base.collider.enabled = false;
+            collider.enabled = false;
             Anim.Play ();
             StartWaveAnimation ();
             CheckSignalFromAlien ();
@@ -108,7 +108,7 @@ public class Antenna : Enemy {
         AlienInBox alien = FindObjectOfType(typeof(AlienInBox)) as AlienInBox;
         // With no alien present, the antenna broadcasts once and then stays unhittable.
         if ( alien == null ){
-            base.collider.enabled = false;
+            collider.enabled = false;
             return;
         }
 		
@@ -117,7 +117,7 @@ public class Antenna : Enemy {
             alien.SignalConnectionSuccess ();
             // Ends together with the alien's wave, so both finish at the same time.
             timeEndWaveAnimation = time;
-            base.collider.enabled = false;
+            collider.enabled = false;
             signalConnection = true;
         }
     }
@@ -128,7 +128,7 @@ public class Antenna : Enemy {
         bool isAntennaRun = IsAntennaRun ();
         if (isAntennaRun) {
             timeEndWaveAnimation = timeEndAlienSignal;
-            base.collider.enabled = false;
+            collider.enabled = false;
             signalConnection = true;
         }
         return isAntennaRun;

@@ -144,9 +144,9 @@ public class AudioFx : MonoBehaviour
     {
         VolumeAudio = volumeAudio;
         var audios = (AudioFx[])FindObjectsOfType(typeof(AudioFx));
-        foreach (AudioFx audio in audios)
+        foreach (AudioFx sound in audios)
         {
-            audio.OnVolumeAudioChanged(VolumeAudio);
+            sound.OnVolumeAudioChanged(VolumeAudio);
         }
     }
 }

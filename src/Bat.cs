@@ -21,7 +21,7 @@ public class Bat : Enemy
 		smooth = 3
 	}
 	
-	private Bat.State state = State.idle;
+	private State state = State.idle;
 	
 	/// <summary>
 	/// Only idle and fly react; a bat already in death ignores further hits.

@@ -62,16 +62,16 @@ public class Bird : Enemy
         flyObject.active = true;
         PlayFly(sprite, clipId);
         // Picks +1 or -1 with equal odds, because 0..4 out of 0..9 gives +1.
-        int randomObject = Random.Range(0, 10) < 5 ? 1 : -1;
+        int direction = Random.Range(0, 10) < 5 ? 1 : -1;
 
-        if (randomObject < 0)
+        if (direction < 0)
         {
             // Turns the bird to face the direction it will travel.
             enemyTransform.Rotate(0f, 180f, 0f);
         }
         // Drifts 20 units sideways over 80 s while y and z stay put. For example, x 1 goes to 21,
         // or to -19.
-        AnimationCurve curveX = AnimationCurve.Linear(0f, enemyTransform.localPosition.x, 80f, enemyTransform.localPosition.x + randomObject * 20 );
+        AnimationCurve curveX = AnimationCurve.Linear(0f, enemyTransform.localPosition.x, 80f, enemyTransform.localPosition.x + direction * 20 );
         AnimationCurve curveY = AnimationCurve.EaseInOut(0f, enemyTransform.localPosition.y, 80f, enemyTransform.localPosition.y);
         AnimationCurve curveZ = AnimationCurve.EaseInOut(0f, enemyTransform.localPosition.z, 80f, enemyTransform.localPosition.z);
 

@@ -36,8 +36,8 @@ public class BirdOnFence : Enemy
     public virtual void AlienOpenDoor()
     {
         // Expects an AlienInBox in the scene. If there is none, the next line throws.
-        AlienInBox boudaryWindow = FindObjectOfType(typeof(AlienInBox)) as AlienInBox;
-        boudaryWindow.PlayOpenDoor();
+        AlienInBox alienInBox = FindObjectOfType(typeof(AlienInBox)) as AlienInBox;
+        alienInBox.PlayOpenDoor();
     }
 
     void Shock()

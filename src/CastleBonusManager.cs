@@ -122,12 +122,12 @@ public class CastleBonusManager : Enemy
 		
 		// A temporary child object carries the entrance sound so it plays apart from this object's
 		// own audio source.
-		GameObject gameObject = new GameObject();
-		gameObject.transform.parent = this.transform;
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.AddComponent(typeof(AudioSource));
-		gameObject.AddComponent(typeof(AudioFx));
-		AudioFx.PlayAudioSource(gameObject,castleEntranceSound);
+		GameObject soundObject = new GameObject();
+		soundObject.transform.parent = this.transform;
+		soundObject.transform.localPosition = Vector3.zero;
+		soundObject.AddComponent(typeof(AudioSource));
+		soundObject.AddComponent(typeof(AudioFx));
+		AudioFx.PlayAudioSource(soundObject,castleEntranceSound);
 
 		this.planSnowmanInCageManager.InitPlanSnowManInCage();
 		
@@ -143,7 +143,7 @@ public class CastleBonusManager : Enemy
 		zoomPrev = Camera.main.orthographicSize;
 		timeZoom = Time.time + theDurationZoom;
 		// E.g. size 2.4 zooming to 0.05 over 0.8 s gives about 2.94 units per second.
-		speedSoom = Mathf.Abs(Camera.main.orthographicSize - CastleBonusManager.zoomLimit) / theDurationZoom;
+		speedSoom = Mathf.Abs(Camera.main.orthographicSize - zoomLimit) / theDurationZoom;
 		
 		Gopher gopher = FindObjectOfType(typeof(Gopher)) as Gopher;
 		if (gopher != null) {
@@ -156,8 +156,8 @@ public class CastleBonusManager : Enemy
 		}
 		
 		var snowAnims = FindObjectsOfType(typeof(CamSnowAnim)) as CamSnowAnim[];
-		foreach (CamSnowAnim snowmanSpawner in snowAnims) {
-			snowmanSpawner.gameObject.active = false;
+		foreach (CamSnowAnim snowAnim in snowAnims) {
+			snowAnim.gameObject.active = false;
 		}
 	}
 }

@@ -73,11 +73,11 @@ public class CoffinSpawner : Spawner
 	
 	GameObject SpawnObject(GameObject obj)
 	{
-		GameObject jaw = Instantiate(obj) as GameObject;
+		GameObject spawned = Instantiate(obj) as GameObject;
                 // Spawned objects are siblings of the spawner, so localPositionRespawn is in the
                 // parent's space.
-                jaw.transform.parent = spawnerTransform.parent;
-				jaw.transform.localPosition = new Vector3(localPositionRespawn.x, localPositionRespawn.y, localPositionRespawn.z);
-		return jaw;
+                spawned.transform.parent = spawnerTransform.parent;
+				spawned.transform.localPosition = new Vector3(localPositionRespawn.x, localPositionRespawn.y, localPositionRespawn.z);
+		return spawned;
 	}
 }

@@ -113,7 +113,7 @@ public class DogHead : Enemy
                 AnimationFactory.FlyXYZRotateXYZWScaleXYZ(
                     artefactInst,
                     new Vector3(targetPosition.x, targetPosition.y, artefactInst.transform.localPosition.z), 1f,
-                    new Quaternion(0f, 0f, (float)Mathf.PI, 1f),
+                    new Quaternion(0f, 0f, Mathf.PI, 1f),
                     new Vector3(1f, 1f, 1f),
                     "FlyOut",
                     "FlyOutStopped");
@@ -196,7 +196,7 @@ public class DogHead : Enemy
         if (die)
             return;
 
-        SnowBall ball = (collider as Collider).GetComponent<SnowBall>();
+        SnowBall ball = collider.GetComponent<SnowBall>();
         
         if (ball != null)
         {

@@ -116,7 +116,7 @@ public class DualHallOfFame : MonoBehaviour {
         // The menu may not exist; if it is found, its game buttons are enabled again before this
         // screen is destroyed.
         MenuController mc = FindObjectOfType (typeof(MenuController)) as MenuController;
-        if ((bool)mc) {
+        if (mc) {
             mc.EnableMenuGameButtons (true);
         }
         Destroy (this.gameObject);

@@ -15,8 +15,8 @@ public class GameController : MonoBehaviour
 	private GameController()
 	{
 		// initialize audio - sounds & music
-		AudioFx.Initialize(Settings.GetPref(Settings.Prefs.sound)==1?true:false);
-		MusicFx.Initialize(Settings.GetPref(Settings.Prefs.music)==1?true:false);
+		AudioFx.Initialize(Settings.GetPref(Settings.Prefs.sound)==(int)ToggleState.ON);
+		MusicFx.Initialize(Settings.GetPref(Settings.Prefs.music)==(int)ToggleState.ON);
 
 		MammothTrigger = false;
 		mainController= this;
@@ -51,7 +51,7 @@ public class GameController : MonoBehaviour
 			if (bonusCycle)
 			{
 				GameObject bBox = Instantiate(bonusBox) as GameObject;
-				Destroy(bBox.gameObject, bonusTime);
+				Destroy(bBox, bonusTime);
 
 				Object[] objects = FindObjectsOfType(typeof(FlyBox));
 				FlyBox box = null;
@@ -162,11 +162,11 @@ public class GameController : MonoBehaviour
 	int bonusTimeInCastle = 0;
 	void Update ()
 	{
-		int _gameTime = gameTime - (int) Time.timeSinceLevelLoad - (isBonusInCastle ? bonusTimeInCastle : 0);
+		int timeLeft = gameTime - (int) Time.timeSinceLevelLoad - (isBonusInCastle ? bonusTimeInCastle : 0);
 
 		// Update timer
-		int min = _gameTime / 60;
-		int sec = _gameTime % 60;
+		int min = timeLeft / 60;
+		int sec = timeLeft % 60;
 		// Adjust displayed  time for pretty display
 		if ((gameTime - Time.timeSinceLevelLoad) < 0.3) 
 		{
@@ -187,7 +187,7 @@ public class GameController : MonoBehaviour
 			System.GC.Collect ();
 		}
 
-		if (!isBonusInCastle && _gameTime <= 0 && !isPaused)
+		if (!isBonusInCastle && timeLeft <= 0 && !isPaused)
 		{
 			DisplayHallOfFame ();
 		}
@@ -201,8 +201,8 @@ public class GameController : MonoBehaviour
 			}
 		}
 
-		if (Settings.GetPref (Settings.Prefs.sound) == 1) {
-			if (_gameTime <= 10 && _gameTime != 0 && !isEndSound && !isBonusInCastle) {
+		if (Settings.GetPref (Settings.Prefs.sound) == (int)ToggleState.ON) {
+			if (timeLeft <= 10 && timeLeft != 0 && !isEndSound && !isBonusInCastle) {
 				isEndSound = true;
 				countdownSoundSource.loop = false;
 				countdownSoundSource.volume = 0.9f;
@@ -237,10 +237,10 @@ public class GameController : MonoBehaviour
 		
 		isPaused = true;
 
-		GameObject component = Instantiate (hallOfFame) as GameObject;
-		component.transform.parent = player.transform;
+		GameObject hallOfFameInstance = Instantiate (hallOfFame) as GameObject;
+		hallOfFameInstance.transform.parent = player.transform;
 		
-			HallOfFame hof = component.GetComponent<HallOfFame> ();
+			HallOfFame hof = hallOfFameInstance.GetComponent<HallOfFame> ();
 			if (hof) {
 				hof.FallAnimation ();
 			}
@@ -258,8 +258,8 @@ public class GameController : MonoBehaviour
 			// Hide all GUI element
 			EnableGUI (false);
 			
-			GameObject component = Instantiate (settings) as GameObject;
-			component.transform.parent = player.transform;
+			GameObject settingsInstance = Instantiate (settings) as GameObject;
+			settingsInstance.transform.parent = player.transform;
 		}
 	}
 

@@ -123,21 +123,21 @@ public class Gunner : Enemy {
 			return;
 		}
 		float time = 0.2f;
-		AnimationClip goDown = new AnimationClip();
-		goDown.SetCurve(string.Empty, typeof(Transform), "localPosition.x", AnimationCurve.Linear(0, enemyTransform.localPosition.x, time, enemyTransform.localPosition.x));
-		goDown.SetCurve(string.Empty, typeof(Transform), "localPosition.y", AnimationCurve.Linear(0, enemyTransform.localPosition.y, time, enemyTransform.localPosition.y + (up?1:-1) * 0.15f));
-		goDown.SetCurve(string.Empty, typeof(Transform), "localPosition.z", AnimationCurve.Linear(0, enemyTransform.localPosition.z, time, enemyTransform.localPosition.z));
-		AnimationEvent goDownEvent = new AnimationEvent();
-		goDownEvent.functionName = "StopMoveAnimation";
-		goDownEvent.time = time;
+		AnimationClip moveClip = new AnimationClip();
+		moveClip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", AnimationCurve.Linear(0, enemyTransform.localPosition.x, time, enemyTransform.localPosition.x));
+		moveClip.SetCurve(string.Empty, typeof(Transform), "localPosition.y", AnimationCurve.Linear(0, enemyTransform.localPosition.y, time, enemyTransform.localPosition.y + (up?1:-1) * 0.15f));
+		moveClip.SetCurve(string.Empty, typeof(Transform), "localPosition.z", AnimationCurve.Linear(0, enemyTransform.localPosition.z, time, enemyTransform.localPosition.z));
+		AnimationEvent moveEndEvent = new AnimationEvent();
+		moveEndEvent.functionName = "StopMoveAnimation";
+		moveEndEvent.time = time;
 		// The end event passes 1 for up and 0 for down to StopMoveAnimation.
-		goDownEvent.intParameter = up?1:0;
-		goDown.AddEvent(goDownEvent);
+		moveEndEvent.intParameter = up?1:0;
+		moveClip.AddEvent(moveEndEvent);
 		if (animation[animationName] != null) {
 			animation.RemoveClip(animationName);
 		}
-        goDown.name = animationName;
-		animation.AddClip(goDown, animationName);
+        moveClip.name = animationName;
+		animation.AddClip(moveClip, animationName);
 		animation.Play(animationName);
 	}
 	

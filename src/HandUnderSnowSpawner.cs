@@ -51,11 +51,11 @@ public class HandUnderSnowSpawner : Spawner
 		GameObject hand = Instantiate(theHandUnderSnow) as GameObject;
         
         int index = -1;
-		bool exit = false;
+		bool placeTaken = false;
 		
 		do 
 		{
-			exit = false;
+			placeTaken = false;
 			// The int upper bound is excluded, so every place can be drawn.
 			index = Random.Range(0, childrenHandPlaces.Length);
 			
@@ -63,11 +63,11 @@ public class HandUnderSnowSpawner : Spawner
 			{
 				if (spawnedHand.indexPlace == index)
 				{
-					exit = true;
+					placeTaken = true;
 					break;
 				}
 			}
-		} while(exit);
+		} while(placeTaken);
 		
         hand.transform.parent = childrenHandPlaces[index].transform;
         hand.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);

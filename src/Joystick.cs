@@ -356,7 +356,7 @@ public class Joystick : MonoBehaviour
 	
 	void Update() 
 	{
-		int touchCount = (int)Input.touchCount;
+		int touchCount = Input.touchCount;
 		
 		// set alpha elements
 		SetAlpha();

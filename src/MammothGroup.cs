@@ -50,7 +50,7 @@ public class MammothGroup : Enemy {
 	/// </summary>
 	public void PetardBoom() {
 		if (IceActive) {
-			Enemy ice = (Enemy)iceParent.GetComponentInChildren<Enemy>();
+			Enemy ice = iceParent.GetComponentInChildren<Enemy>();
 			if(ice != null) {
 				ice.Death();
 			}

@@ -32,10 +32,10 @@ public class MenuController : MonoBehaviour
 
 		MusicFx.Initialize(true);
 		MusicFx.PlayAudioMusic(gameObject);
-		MusicFx.ChangeAllVolumeAudio(Settings.GetPref(Settings.Prefs.music) != 0);
+		MusicFx.ChangeAllVolumeAudio(Settings.GetPref(Settings.Prefs.music) != (int)ToggleState.OFF);
 
 		AudioFx.Initialize(true);
-		AudioFx.ChangeAllVolumeAudio(Settings.GetPref(Settings.Prefs.sound) != 0);
+		AudioFx.ChangeAllVolumeAudio(Settings.GetPref(Settings.Prefs.sound) != (int)ToggleState.OFF);
 
 		SetCorrectQuality();
 
@@ -172,8 +172,8 @@ public class MenuController : MonoBehaviour
 		
 		EnableMenuGameButtons(false);
 		
-		GameObject component = Instantiate (hallOfFame) as GameObject;
-		component.transform.parent = player.transform;
+		GameObject hallOfFameInstance = Instantiate (hallOfFame) as GameObject;
+		hallOfFameInstance.transform.parent = player.transform;
 	}
 	
 	public void DisplayMarket()
@@ -184,8 +184,8 @@ public class MenuController : MonoBehaviour
 		
 		// The Market prefab is loaded from Resources by name, and Resources.Load returns null if
 		// it is missing.
-		GameObject component = Instantiate(Resources.Load("Market") as GameObject) as GameObject;
-		component.transform.localPosition = new Vector3(0f, 0f, 0.9f);
+		GameObject marketInstance = Instantiate(Resources.Load("Market") as GameObject) as GameObject;
+		marketInstance.transform.localPosition = new Vector3(0f, 0f, 0.9f);
 	}
 	
 	public void EnableMenuGameButtons(bool enable) 
@@ -224,8 +224,8 @@ public class MenuController : MonoBehaviour
 		EnableMenuGameButtons(false);
 		EnableTouchController(true);
 
-		GameObject component = Instantiate(Resources.Load ("About") as GameObject) as GameObject;
-		component.transform.parent = player.transform;
+		GameObject aboutInstance = Instantiate(Resources.Load ("About") as GameObject) as GameObject;
+		aboutInstance.transform.parent = player.transform;
 	}
 	
 	private void EnableTouchController(bool enable)

@@ -45,7 +45,7 @@ public class Mine : Enemy
 	/// </summary>
 	private void	MakeExplosion()
 	{
-		GameObject m = Instantiate( mineExplosion ) as GameObject;;
+		GameObject m = Instantiate( mineExplosion ) as GameObject;
 		m.transform.parent = enemyTransform.parent;
 		m.transform.localPosition = enemyTransform.localPosition;
 	}

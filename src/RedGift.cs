@@ -27,7 +27,7 @@ public class RedGift : Enemy
             // Even birds are turned 180° around y to face left, which matches their leftward x
             // path.
             Quaternion birdRot = Quaternion.Euler(0, (i % 2 == 0 ? 180 : 0), 0);
-            Vector3 birdPos = new Vector3(base.transform.position.x, enemyTransform.position.y + yMinSpawn + (i == 0 ? 0 : UnityEngine.Random.Range(0.07f, 0.16f)), enemyTransform.position.z + zMinSpawn);
+            Vector3 birdPos = new Vector3(transform.position.x, enemyTransform.position.y + yMinSpawn + (i == 0 ? 0 : UnityEngine.Random.Range(0.07f, 0.16f)), enemyTransform.position.z + zMinSpawn);
             GameObject birdobj = Instantiate(bird, birdPos, birdRot) as GameObject;
             birdobj.transform.parent = enemyTransform.parent;
             // The first bird drifts 0.9–1.5 units sideways; the rest drift 2–4 units, alternating

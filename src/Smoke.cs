@@ -9,7 +9,7 @@ public class Smoke : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Presumably called from scene events; ShowSmoke spawns a puff at the smoke's current place.
+	/// AlienJump calls it when the alien lands; ShowSmoke spawns a puff at the smoke's current place.
 	/// </summary>
 	public void StartAnimation() {
 		animation.Play();

@@ -10,7 +10,7 @@ public class SnawManSkiingSpawner : Spawner{
 	public GameObject snowmanSkiing;
 
 	private float nextSpawn;
-	private bool bSpawner = false;
+	private bool spawnScheduled = false;
 	
 	public Vector2 spawnInterval;
 	
@@ -30,19 +30,19 @@ public class SnawManSkiingSpawner : Spawner{
 	void FixedUpdate () {
 		aSnowManSkiing.Remove(aSnowManSkiing.Cast<UnityEngine.Object>().FirstOrDefault(o => !o));
 		
-		// bSpawner marks a refill that is already scheduled, so the delay is not rerolled every
+		// spawnScheduled marks a refill that is already scheduled, so the delay is not rerolled every
 		// step.
-		if (aSnowManSkiing.Count < max && bSpawner == false)
+		if (aSnowManSkiing.Count < max && spawnScheduled == false)
 		{
-			bSpawner = true;
+			spawnScheduled = true;
 			nextSpawn = Time.time + Random.Range(spawnInterval.x, spawnInterval.y);
 		}
 		
-		if (bSpawner == true)
+		if (spawnScheduled == true)
 		{
 			if (nextSpawn <= Time.time && isSpawning)
 			{
-				bSpawner = false;
+				spawnScheduled = false;
 				aSnowManSkiing.Add(Spawn());
 			}
 		}

@@ -44,7 +44,7 @@ public class SnowBall : MonoBehaviour {
         {
             if (null == _snowBallTransform)
             {
-                _snowBallTransform = base.transform;
+                _snowBallTransform = transform;
             }
             return _snowBallTransform;
         }
@@ -95,11 +95,11 @@ public class SnowBall : MonoBehaviour {
         clip.SetCurve("", typeof(Transform), "localPosition.y", y);
         clip.SetCurve("", typeof(Transform), "localPosition.z", z);
 
-        AnimationEvent eventDeathSnowmanEvt = new AnimationEvent();
-        eventDeathSnowmanEvt.functionName = "StopMoveAnimation";
-        eventDeathSnowmanEvt.time = time;
+        AnimationEvent stopMoveEvent = new AnimationEvent();
+        stopMoveEvent.functionName = "StopMoveAnimation";
+        stopMoveEvent.time = time;
 
-        clip.AddEvent(eventDeathSnowmanEvt);
+        clip.AddEvent(stopMoveEvent);
 
         animation.AddClip(clip, "move");
         animation.Play("move");
@@ -137,7 +137,7 @@ public class SnowBall : MonoBehaviour {
                 // Only the pair whose z range brackets the ball is used, then the loop breaks.
                 if(snowBallTransform.position.z - currentPlane.parallaxTransform.position.z >= 0)
                 {
-                    if (base.transform.position.z - nextPlane.parallaxTransform.position.z <= 0)
+                    if (transform.position.z - nextPlane.parallaxTransform.position.z <= 0)
                     {
                         Vector3 currentPlaneTarget = currentPlane.parallaxTransform.position + localTargetPositionsOnPlanes[i];
                         Vector3 nextPlaneTarget = nextPlane.parallaxTransform.position + localTargetPositionsOnPlanes[i + 1];

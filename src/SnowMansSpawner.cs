@@ -55,7 +55,7 @@ public class SnowMansSpawner : Spawner {
             lastSpawn = Time.time;
             nextSpawn = Random.Range(spawnInterval.x, spawnInterval.y) + lastSpawn;
 
-            snowMans.Add(Spawn(false) as GameObject);
+            snowMans.Add(Spawn(false));
         }
     }
 

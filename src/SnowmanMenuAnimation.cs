@@ -42,11 +42,11 @@ public class SnowmanMenuAnimation : Enemy {
     }
 
     private static AnimationClip createFallAwayByZAnim(float currentZ, float currentX, float currentY, float targetZ) {
-        // Used as the clip length, 0.1 s, not as a y position.
-        float yTarget = 0.1f;
-        AnimationCurve x = AnimationCurve.Linear(0.0f, currentX, yTarget, currentX);
-        AnimationCurve y = AnimationCurve.Linear(0.0f, currentY, yTarget, currentY);
-        AnimationCurve z = AnimationCurve.Linear(0.0f, currentZ, yTarget, targetZ);
+        // The clip lasts 0.1 s.
+        float clipLength = 0.1f;
+        AnimationCurve x = AnimationCurve.Linear(0.0f, currentX, clipLength, currentX);
+        AnimationCurve y = AnimationCurve.Linear(0.0f, currentY, clipLength, currentY);
+        AnimationCurve z = AnimationCurve.Linear(0.0f, currentZ, clipLength, targetZ);
 
         AnimationClip localClip = new AnimationClip();
 

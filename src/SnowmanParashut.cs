@@ -33,7 +33,7 @@ public class SnowmanParashut : Enemy {
 		float deltaY = enemyTransform.position.y - Camera.mainCamera.transform.position.y;
 
 		float speed = flySpeed;
-		float di = deltaX > 0 ? moveSpeed : -moveSpeed;
+		float sideSpeed = deltaX > 0 ? moveSpeed : -moveSpeed;
 		if (!falled) {
 			// It switches to the slow fly phase just below camera height or at world y 0.6.
 			if (deltaY < 0.2f || enemyTransform.position.y < 0.6f) {
@@ -43,12 +43,12 @@ public class SnowmanParashut : Enemy {
 				Fly.SetActiveRecursively(true);
 			} else {
 				speed = fallSpeed;
-				di = deltaX > 0 ? moveFallSpeed : -moveFallSpeed;
+				sideSpeed = deltaX > 0 ? moveFallSpeed : -moveFallSpeed;
 			}
 		}
 
 		// Inside a 0.01 dead zone it stops moving sideways to avoid jitter.
-		enemyTransform.position = new Vector3(	enemyTransform.position.x + ((Mathf.Abs(deltaX) > 0.01f) ? di * Time.deltaTime : 0),
+		enemyTransform.position = new Vector3(	enemyTransform.position.x + ((Mathf.Abs(deltaX) > 0.01f) ? sideSpeed * Time.deltaTime : 0),
 												enemyTransform.position.y - speed * Time.deltaTime,
 		                                      	enemyTransform.position.z);
 		// Removed once it falls below local y -1, either landed or missed.

@@ -9,7 +9,6 @@ public class Star : Toy
     /// </summary>
     private int brokenToys = 7;
 
-    public Star() : base() { }
 
     public void ToyBroken() 
     {
@@ -27,7 +26,7 @@ public class Star : Toy
         {
             animation.Play("StarFall");
             GameObject.Destroy(gameObject, 3);
-            ((FindObjectOfType(typeof(GreenGift)) as GreenGift)).Enable();
+            (FindObjectOfType(typeof(GreenGift)) as GreenGift).Enable();
             AchieveCounter.SetAchievePassed(AchieveCounter.Achieves_E01L00.ShootInStar, gameObject);
             // The bonus snowman mobile only appears when the extra level has been bought. It needs
             // an object named "Plan1".

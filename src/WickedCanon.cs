@@ -44,17 +44,17 @@ public class WickedCanon : Enemy {
 	}
 	
 	public void ShowGunner() {
-		// Counts gunners currently up and IDLE; the name is kept as in the code.
-		int hides = 0;
+		// Counts gunners currently up and IDLE.
+		int idleGunners = 0;
 		foreach(Gunner gunner in gunners) {
 			// Destroyed gunners compare as false in Unity and are skipped.
 			if (gunner && gunner.State == Gunner.Type.IDLE) {
-				hides++;
+				idleGunners++;
 			}
 		}
 		// When a gunner comes up and no other is idle, the shot is pushed 1.5 s ahead so it does
 		// not fire at once.
-		if (hides == 0 && shootTime <= Time.time) { // Сразу не выкинем. 
+		if (idleGunners == 0 && shootTime <= Time.time) { // Сразу не выкинем. 
 			shootTime = Time.time + 1.5f;
 		}
 	}

@@ -39,18 +39,18 @@ public class WindowWicked : Enemy
 		// both ways.
 		for( int i = 0; i < theBatCount; ++i )
 		{
-			GameObject g = Instantiate( theBat, enemyTransform.position, Quaternion.identity ) as GameObject;
+			GameObject batObject = Instantiate( theBat, enemyTransform.position, Quaternion.identity ) as GameObject;
 			
 			// Spawned bats get a larger collider than the one a woken bat gets.
-			CapsuleCollider collider = g.collider as CapsuleCollider;
+			CapsuleCollider collider = batObject.collider as CapsuleCollider;
 			collider.height = 0.65f;
 			collider.radius = 0.3f;
 
-			g.transform.localScale = new Vector3(theBatScale, theBatScale, theBatScale);
-			g.transform.parent = enemyTransform.parent;
+			batObject.transform.localScale = new Vector3(theBatScale, theBatScale, theBatScale);
+			batObject.transform.parent = enemyTransform.parent;
 			
-			Bat b = g.GetComponent<Bat>();
-			b.PlayFlyAnimation((i%2) == 0 ? 1 : 0 );
+			Bat bat = batObject.GetComponent<Bat>();
+			bat.PlayFlyAnimation((i%2) == 0 ? 1 : 0 );
 		}
 
 		Death(1.0f);
