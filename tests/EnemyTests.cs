@@ -1,4 +1,4 @@
-// Issue 3: the hit rules, with targets in a level's layers and snowballs the player throws.
+// The hit rules, with targets in a level's layers and snowballs the player throws.
 using UnityEngine;
 using Xunit;
 

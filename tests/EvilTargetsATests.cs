@@ -1,4 +1,4 @@
-// Issue 8, E1–E5: skulls and mine, zeppelin, eclipse, dog head, artefacts and the castle bonus in E02L00, hit by the player's snowballs.
+// Skulls and mine, zeppelin, eclipse, dog head, artefacts and the castle bonus in E02L00, hit by the player's snowballs.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -104,7 +104,7 @@ public class EvilTargetsATests
 	}
 
 	[Fact]
-	public void E1_SkullsMineChain()
+	public void SkullsMineChain()
 	{
 		Skull a = null, b = null;
 		MineSpawner sp = null;
@@ -143,7 +143,7 @@ public class EvilTargetsATests
 	}
 
 	[Fact]
-	public void E1_SkullAndHangerRules()
+	public void SkullAndHangerRules()
 	{
 		Skull s = null;
 		Open(() => { s = MakeSkull(0f, 0.1f, 9f); MakeSpawner(); });
@@ -186,7 +186,7 @@ public class EvilTargetsATests
 	}
 
 	[Fact]
-	public void E2_Zeppelin()
+	public void ZeppelinPatrol()
 	{
 		Zeppelin z = null;
 		Open(() => z = MakeZeppelin(Plan(2), 0f, 0.5f, 2f, 0.5f));
@@ -203,7 +203,7 @@ public class EvilTargetsATests
 	}
 
 	[Fact]
-	public void E2_MineMeetsZeppelin()
+	public void MineMeetsZeppelin()
 	{
 		MineSpawner sp = null;
 		Skull s = null;
@@ -239,7 +239,7 @@ public class EvilTargetsATests
 	}
 
 	[Fact]
-	public void E3_Eclipse()
+	public void Eclipse()
 	{
 		MoonPlace place = null;
 		SnowMan man = null;
@@ -358,7 +358,7 @@ public class EvilTargetsATests
 	}
 
 	[Fact]
-	public void E4_DogHead()
+	public void DogHeadEatsAndSpits()
 	{
 		DogHead dog = null;
 		Table table = null;
@@ -457,7 +457,7 @@ public class EvilTargetsATests
 	}
 
 	[Fact]
-	public void E5_ArtefactsTableCastleBonus()
+	public void ArtefactsTableCastleBonus()
 	{
 		Artefact[] arts = new Artefact[4];
 		Table table = null;

@@ -1,4 +1,4 @@
-// E6–E11 (issue 8): the evil level's coffin, prisoner cage, hands and gramophone, dark gopher and wicked cannon,
+// The evil level's coffin, prisoner cage, hands and gramophone, dark gopher and wicked cannon,
 // wicked windows and bats, birds with bombs; each hit by the player's thrown snowballs.
 using System;
 using System.Linq;
@@ -65,7 +65,7 @@ public class EvilTargetsBTests
 	}
 
 	[Fact]
-	public void E6_CoffinEyesJawsHunnyBees()
+	public void CoffinEyesJawsHunnyBees()
 	{
 		SnowMansSpawner line = null;
 		Open(() =>
@@ -188,7 +188,7 @@ public class EvilTargetsBTests
 	}
 
 	[Fact]
-	public void E7_PrisonerCage()
+	public void PrisonerCageFreedom()
 	{
 		PrisonerCage cage = null;
 		Bonfire fire = null;
@@ -255,7 +255,7 @@ public class EvilTargetsBTests
 	}
 
 	[Fact]
-	public void E8_HandsGramophoneDance()
+	public void HandsGramophoneDance()
 	{
 		SnowMansSpawner line = null;
 		AudioSource music = null;
@@ -330,7 +330,7 @@ public class EvilTargetsBTests
 	}
 
 	[Fact]
-	public void E9_DarkGopherWickedCannonGunners()
+	public void DarkGopherWickedCannonGunners()
 	{
 		Gopher gopher = null;
 		WickedCanon cannon = null;
@@ -389,7 +389,7 @@ public class EvilTargetsBTests
 	}
 
 	[Fact]
-	public void E10_WickedWindowsAndBats()
+	public void WickedWindowsAndBats()
 	{
 		WindowWicked[] windows = new WindowWicked[2];
 		Bat[] tree = new Bat[2];
@@ -439,7 +439,7 @@ public class EvilTargetsBTests
 	}
 
 	[Fact]
-	public void E11_BirdsWithBombsNestBirdsEggs()
+	public void BirdsWithBombsNestBirdsEggs()
 	{
 		StartingHouse house = null;
 		Egg egg = null;

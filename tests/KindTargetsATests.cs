@@ -1,4 +1,4 @@
-// Kind level E01L00 targets K1–K7: the player throws at them in a level built on Level.Build, frames run, the tests read what the player sees.
+// Kind level E01L00 targets: the player throws at them in a level built on Level.Build, frames run, the tests read what the player sees.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -37,7 +37,7 @@ public class KindTargetsATests
 	}
 
 	[Fact]
-	public void K1_WalkingSnowmen()
+	public void WalkingSnowmen()
 	{
 		SnowMansSpawner line = null;
 		SnowManSpawnerBonus bonus = null;
@@ -159,7 +159,7 @@ public class KindTargetsATests
 	}
 
 	[Fact]
-	public void K2_FlyBoxes()
+	public void FlyBoxes()
 	{
 		FlyBox[] boxes = null;
 		Open(() => boxes = Boxes(Enumerable.Range(0, 7).Select(i => (FlyBox.BoxColor)i).ToArray()));
@@ -247,7 +247,7 @@ public class KindTargetsATests
 	}
 
 	[Fact]
-	public void K3_HousesWindowsCats()
+	public void HousesWindowsCats()
 	{
 		House[] houses = null;
 		Open(() =>
@@ -293,7 +293,7 @@ public class KindTargetsATests
 	}
 
 	[Fact]
-	public void K4_Mammoth()
+	public void MammothSnowAndPetard()
 	{
 		Open(MammothScene);
 		Mammoth mammoth = group.mammoth;
@@ -359,7 +359,7 @@ public class KindTargetsATests
 	}
 
 	[Fact]
-	public void K5_SantaWithDeers()
+	public void SantaAndDeers()
 	{
 		SantaWithDeers sleigh = null;
 		Open(() =>
@@ -402,7 +402,7 @@ public class KindTargetsATests
 	}
 
 	[Fact]
-	public void K6_Gifts()
+	public void GreenRedVioletGifts()
 	{
 		Open(Gifts);
 		Assert.False(button.gameObject.active || alien.transform.GetChild(0).gameObject.active);
@@ -447,7 +447,7 @@ public class KindTargetsATests
 
 	// Seven toys on the tree tell the star of their hit; the star falls after the seventh. The snowman mobile comes only when the extra level is owned.
 	[Fact]
-	public void K7_TreeToysAndStar()
+	public void TreeToysAndStar()
 	{
 		foreach (bool owned in new[] { false, true })
 		{

@@ -1,4 +1,4 @@
-// Issue 7, K8–K14: kind level targets from the player's throw to the scenario's end.
+// Kind level targets from the player's throw to the scenario's end.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -88,7 +88,7 @@ public class KindTargetsBTests
 	}
 
 	[Fact]
-	public void K8_ElectricBoxBirds()
+	public void ElectricBoxBirds()
 	{
 		Lv(() => { Birds(); Aliens(); });
 		GameObject snow = box.snow;
@@ -125,7 +125,7 @@ public class KindTargetsBTests
 	}
 
 	[Fact]
-	public void K8_FrozenBirds()
+	public void FrozenBirds()
 	{
 		Lv(Birds);
 		Kit.ThrowAt(bird.gameObject);
@@ -209,11 +209,11 @@ public class KindTargetsBTests
 	}
 
 	[Fact]
-	public void K9_AlienChain()
+	public void AlienChain()
 	{
 		Lv(Aliens);
 		GameObject.Find("Plan1").transform.position += new Vector3(0f, 0.5f, 0f);
-		// The door opens (the bird on the fence, K8); the antenna is hit and still sends when the alien waves: the link.
+		// The door opens (the bird on the fence); the antenna is hit and still sends when the alien waves: the link.
 		alien.PlayOpenDoor();
 		Kit.ThrowAt(antenna.gameObject);
 		Assert.False(antenna.collider.enabled);
@@ -248,7 +248,7 @@ public class KindTargetsBTests
 	}
 
 	[Fact]
-	public void K9_AntennaSendsFirst()
+	public void AntennaSendsFirst()
 	{
 		Lv(Aliens);
 		// The antenna already sends when the alien comes out to wave: the alien makes the link, and the antenna stays off.
@@ -261,7 +261,7 @@ public class KindTargetsBTests
 	}
 
 	[Fact]
-	public void K9_AlienWithoutSignal()
+	public void AlienWithoutSignal()
 	{
 		Lv(Aliens);
 		alien.upsetSound = Art.Sound("upset");
@@ -319,7 +319,7 @@ public class KindTargetsBTests
 	}
 
 	[Fact]
-	public void K10_FlagsCastleWindowsOwl()
+	public void FlagsCastleWindowsOwl()
 	{
 		Lv(Castle);
 		Assert.Equal(-16f / 9 + 0.7f, walls[0].transform.position.x, 3);
@@ -342,7 +342,7 @@ public class KindTargetsBTests
 	}
 
 	[Fact]
-	public void K11_SnowmanInCastleAndTable()
+	public void SnowmanInCastleAndTable()
 	{
 		Lv(Castle);
 		foreach (Enemy flag in flags) Kit.ThrowAt(flag.gameObject);
@@ -374,7 +374,7 @@ public class KindTargetsBTests
 	}
 
 	[Fact]
-	public void K12_Gopher()
+	public void GopherShot()
 	{
 		Gopher gopher = null;
 		Lv(() => { gopher = Target<Gopher>("Gopher", "Plan2", 0.5f, -0.3f); gopher.deathScore = 15; });
@@ -434,7 +434,7 @@ public class KindTargetsBTests
 	}
 
 	[Fact]
-	public void K13_ParachuteSkiingMobileDance()
+	public void ParachuteSkiingMobileDance()
 	{
 		// Unpaid, no parachute snowman comes.
 		Lv(Slopes);
@@ -490,7 +490,7 @@ public class KindTargetsBTests
 	}
 
 	[Fact]
-	public void K14_CamSnowObjectFallSnowballBroken()
+	public void CamSnowObjectFallSnowballBroken()
 	{
 		CamSnowAnim snow = null;
 		Enemy icicle = null;

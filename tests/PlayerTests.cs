@@ -1,4 +1,4 @@
-// J10 and the Joystick rules: the player's sticks as the engine delivers touches (1280 x 720: the zones end and start 108 px from the middle).
+// The player and the Joystick rules: the player's sticks as the engine delivers touches (1280 x 720: the zones end and start 108 px from the middle).
 using UnityEngine;
 using Xunit;
 
@@ -11,7 +11,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J10_Player()
+	public void PlayerSticks()
 	{
 		Kit.Reset();
 		GameObject target = null;

@@ -1,4 +1,4 @@
-// J1–J9, J11–J14, J16: the menu, screens, loading screens and purchases, played through the example's scenes (Scenes.Register).
+// The menu, screens, loading screens and purchases, played through the example's scenes (Scenes.Register).
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -50,7 +50,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J1_MenuStart()
+	public void MenuStart()
 	{
 		Open("Menu", () => PlayerPrefs.SetInt("music", 0));
 		// First run: the prefs are saved, sound on; music off as saved, yet playing.
@@ -69,7 +69,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J2_PlayKind()
+	public void PlayKind()
 	{
 		Open();
 		Press("Kind");
@@ -90,7 +90,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J3_EvilButton()
+	public void EvilButton()
 	{
 		Open();
 		Press("Evil");
@@ -110,7 +110,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J4_Round()
+	public void TimedRound()
 	{
 		Open("E01L00");
 		GameController game = Find<GameController>();
@@ -136,7 +136,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J5_HallOfFameBoard()
+	public void HallOfFameBoard()
 	{
 		string prefs = System.IO.Path.GetTempFileName();
 		Open("E01L00", () => PlayerPrefs.FilePath = prefs);
@@ -167,7 +167,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J6_MenuHallOfFame()
+	public void MenuHallOfFame()
 	{
 		Open();
 		Press("HallOfFame");
@@ -195,7 +195,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J7_SettingsScreen()
+	public void SettingsScreen()
 	{
 		Open();
 		Press("Settings");
@@ -242,7 +242,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J8_AboutScreen()
+	public void AboutScreen()
 	{
 		Open();
 		Press("About");
@@ -261,7 +261,7 @@ public class ScreenTests
 	static float[] Pulse() { return Find<PulseSnowballs>().GetComponentsInChildren<Transform>().Skip(1).Select(t => t.localScale.x).ToArray(); }
 
 	[Fact]
-	public void J9_LoadingScreens()
+	public void LoadingScreens()
 	{
 		Open();
 		Press("Kind");
@@ -285,7 +285,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J11_Achievements()
+	public void Achievements()
 	{
 		Open("E01L00");
 		TouchController player = Find<TouchController>();
@@ -310,7 +310,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J12_SoundAndMusic()
+	public void SoundAndMusic()
 	{
 		Open("E01L00", () => { PlayerPrefs.SetInt("sound", 0); PlayerPrefs.SetInt("music", 0); });
 		Assert.False(AudioFx.VolumeAudio || MusicFx.VolumeMusic);
@@ -350,7 +350,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J13_AdsBanner()
+	public void AdsBanner()
 	{
 		Open();
 		Assert.False(AdMobAndroid.BannerCreated);
@@ -363,7 +363,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J14_MenuSnowmen()
+	public void MenuSnowmen()
 	{
 		Open();
 		Transform snowman = GameObject.Find("Snowman").transform;
@@ -390,7 +390,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J16_FpsAndRenderQueue()
+	public void FpsAndRenderQueue()
 	{
 		Open();
 		Renderer renderer = null;

@@ -1,9 +1,9 @@
-// J15: RenderMeshBuilder builds the meshes of a small tile map (two layers, a coloured chunk, a prefab tile skipped).
+// RenderMeshBuilder builds the meshes of a small tile map (two layers, a coloured chunk, a prefab tile skipped).
 using UnityEngine;
 using tk2dRuntime.TileMap;
 using Xunit;
 
-public class J15TileMapTest
+public class TileMapTests
 {
 	static Color Bilinear(Color c00, Color c10, Color c01, Color c11, float fx, float fy)
 	{
@@ -16,7 +16,7 @@ public class J15TileMapTest
 	}
 
 	[Fact]
-	public void J15_TileMapMesh()
+	public void TileMapMesh()
 	{
 		UnityEngine.Engine.Reset();
 		// 4 x 2 tiles of 2 x 2 units in 2 x 2 chunks; unit-quad sprites; sprite "rock" uses a second material.
