@@ -19,7 +19,7 @@ public class MammothSnow : Enemy {
 			}
 			animation.Play();
 			Destroy(gameObject, 2);
-			// The group is told through messageObject, presumably so it can count down.
+			// The group is told through messageObject, so it can count the snow down.
 			if (messageObject != null && messageDestroy.Length > 0) 
 				messageObject.SendMessage(messageDestroy);
 		}
