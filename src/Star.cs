@@ -9,7 +9,6 @@ public class Star : Toy
     /// </summary>
     private int brokenToys = 7;
 
-
     public void ToyBroken() 
     {
         brokenToys--;
